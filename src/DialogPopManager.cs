@@ -245,7 +245,7 @@ public class DialogPopManager : UIManager
                 _isBtnNextCan = true;
                 if (_playcb!=null)
                     _playcb(_talkDataIndex);
-            
+                m_hideCoroutine = StartCoroutine(delayHideDialog());
             });
     }
 

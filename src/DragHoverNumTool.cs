@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.Events;
 using DG.Tweening;
-using DG.Tweening.Core;
 /// <summary>
 /// Counts distinct hits: each enabled collider fades its sprite in and is disabled. The tool
 /// finishes once the count reaches the number of colliders.

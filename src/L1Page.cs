@@ -1,4 +1,3 @@
-using WELLAVIO;
 
 public class L1Page : GamePageManager
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using DG.Tweening;
-using DG.Tweening.Plugins.Options;
 
 public class L2CrezyTalk : MonoBehaviour
 {

@@ -1,4 +1,3 @@
-using WELLAVIO;
 
 public class L2PageManager : GamePageManager
 {

@@ -651,12 +651,9 @@ public class L2SpaEtcScene : MonoBehaviour
 
     #region tool6
 
-    /// <summary>
-    /// The voice path has no projectPrivateSymbol prefix, unlike every other path here.
-    /// </summary>
     public void onTool6Hover()
     {
-        AudioManager.Instance.PlaySoundEffect("Level_2/Perfect", 1f, 0, true);
+        AudioManager.Instance.PlaySoundEffect(GameData.Instance.projectPrivateSymbol + "/Level_2/Perfect", 1f, 0, true);
         setSleepOrMainCloth(false);
         StartCoroutine(enableTool6());
 

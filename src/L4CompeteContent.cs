@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Bones2D;
-using Prime31;
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
@@ -320,7 +319,7 @@ public class L4CompeteContent : MonoBehaviour {
         {
             minigame.GetComponent<ClipMiniGame>().handDirection = 1;
         }
-        AudioManager.Instance.PlaySoundEffect("Level_4/choose your favorite fruit", 1, .6f,true);
+        AudioManager.Instance.PlaySoundEffect(GameData.Instance.projectPrivateSymbol + "/Level_4/choose your favorite fruit", 1, .6f,true);
     }
     void onTool5Finish(bool isfinish)
     {

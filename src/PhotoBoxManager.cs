@@ -6,8 +6,6 @@
  * permission, and the plugin's save events answer with an alert.
  */
 using DG.Tweening;
-using DG.Tweening.Plugins.Options;
-using LandeRel;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -6,9 +6,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using DG.Tweening.Core;
-using DG.Tweening.Plugins.Options;
-using DG.Tweening.Core.Easing;
 
 
 public class PopCommManager : PopUpUIManager

@@ -19,7 +19,7 @@ public class PopUpUIManager : UIManager
 	/// The prefab root needs a Canvas, which is pointed at the main camera. The callback is static,
 	/// so opening another pop-up before this one closes replaces it.
 	/// </summary>
-	protected static void Show(string resName, Action cb)
+	protected static void Show(string resName, Action cb = null)
 	{
 		UnityEngine.Object original = ResourcesLoader.loadResources(resName);
 		GameObject gameObject = UnityEngine.Object.Instantiate(original) as GameObject;

@@ -1,6 +1,4 @@
 using System.Collections;
-using DG.Tweening.Core;
-using DG.Tweening.Plugins.Options;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;

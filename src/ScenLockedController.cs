@@ -8,9 +8,6 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using DG.Tweening.Core;
-using DG.Tweening.Plugins.Options;
-using DG.Tweening.Core.Easing;
 
 public class ScenLockedController : MonoBehaviour {
 

@@ -82,7 +82,7 @@ public class StoreManager : PopUpUIManager
     /// Opens the main store and hands cb to Show, unlike the mini store, which keeps its callback
     /// for the ad unlock.
     /// </summary>
-    public static void ShowStore(System.Action cb)
+    public static void ShowStore(System.Action cb = null)
     {
         s_storeType = StoreType.STORE;
         Show(GameData.Instance.projectPrivateSymbol + "/Store", cb);

@@ -1,7 +1,6 @@
 /*
  * Tags for JSON value kinds, numbered from Array = 1 upward.
  */
-using MiniJSON;
 using System;
 namespace Bones2D
 {

@@ -1,0 +1,34 @@
+// Stand-in for Bones2D (Armature): a 2D skeleton component that plays through its Animator and remembers the texture put on each sprite mesh; nothing is drawn.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Bones2D
+{
+    public class Armature : MonoBehaviour
+    {
+        private Dictionary<string, Texture2D> m_meshTextures = new Dictionary<string, Texture2D>();
+
+        /// <summary>
+        /// The Animator on the armature's own GameObject.
+        /// </summary>
+        public Animator animator
+        {
+            get { return GetComponent<Animator>(); }
+        }
+
+        public void ChangeSpriteMesh(string spriteMeshName, Texture2D texture, Material mat, bool useMaterialBlock)
+        {
+            m_meshTextures[spriteMeshName] = texture;
+        }
+
+        /// <summary>
+        /// Stand-in only: the texture last put on a sprite mesh, or null.
+        /// </summary>
+        public Texture2D GetSpriteMeshTexture(string spriteMeshName)
+        {
+            Texture2D texture;
+            m_meshTextures.TryGetValue(spriteMeshName, out texture);
+            return texture;
+        }
+    }
+}

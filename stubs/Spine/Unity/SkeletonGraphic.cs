@@ -1,0 +1,12 @@
+// Stand-in for the Spine Unity runtime (spine-unity): SkeletonGraphic, a UI graphic whose colour DOTween fades; nothing is drawn.
+using UnityEngine.UI;
+
+namespace Spine.Unity {
+	public class SkeletonGraphic : MaskableGraphic {
+		private Skeleton skeleton = new Skeleton();
+		private Spine.AnimationState state = new Spine.AnimationState();
+
+		public Skeleton Skeleton { get { return skeleton; } }
+		public Spine.AnimationState AnimationState { get { return state; } }
+	}
+}

@@ -1,0 +1,58 @@
+// Stand-in for the Unity engine (UnityEngine.Events): UnityEvent and UnityAction. Listeners added by the
+// host stand for the inspector's wiring, so Instantiate copies them and points them at the copy.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    [Serializable]
+    public abstract class UnityEventBase
+    {
+        internal List<Delegate> m_calls = new List<Delegate>();
+
+        public void RemoveAllListeners() { m_calls.Clear(); }
+
+        internal UnityEventBase CloneWith(Func<object, object> remap)
+        {
+            UnityEventBase copy = (UnityEventBase)Activator.CreateInstance(GetType(), true);
+            foreach (Delegate d in m_calls)
+            {
+                object target = d.Target;
+                object mapped = target is Object ? remap(target) : target;
+                copy.m_calls.Add(mapped == target ? d : Delegate.CreateDelegate(d.GetType(), mapped, d.Method));
+            }
+            return copy;
+        }
+
+        protected void AddCall(Delegate call) { m_calls.Add(call); }
+
+        protected void RemoveCall(Delegate call) { m_calls.Remove(call); }
+    }
+
+    [Serializable]
+    public class UnityEvent : UnityEventBase
+    {
+        public void AddListener(UnityAction call) { AddCall(call); }
+        public void RemoveListener(UnityAction call) { RemoveCall(call); }
+
+        public void Invoke()
+        {
+            foreach (Delegate d in m_calls.ToArray()) ((UnityAction)d)();
+        }
+    }
+
+    [Serializable]
+    public abstract class UnityEvent<T0> : UnityEventBase
+    {
+        public void AddListener(UnityAction<T0> call) { AddCall(call); }
+        public void RemoveListener(UnityAction<T0> call) { RemoveCall(call); }
+
+        public void Invoke(T0 arg0)
+        {
+            foreach (Delegate d in m_calls.ToArray()) ((UnityAction<T0>)d)(arg0);
+        }
+    }
+}

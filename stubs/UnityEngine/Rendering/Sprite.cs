@@ -1,0 +1,31 @@
+// Stand-in for the Unity engine (UnityEngine): Sprite, a rect of a texture.
+namespace UnityEngine
+{
+    public sealed class Sprite : Object
+    {
+        private Texture2D m_Texture;
+        private Rect m_Rect;
+
+        private Sprite()
+        {
+        }
+
+        public Texture2D texture
+        {
+            get { return m_Texture; }
+        }
+
+        public Rect rect
+        {
+            get { return m_Rect; }
+        }
+
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
+        {
+            Sprite sprite = new Sprite();
+            sprite.m_Texture = texture;
+            sprite.m_Rect = rect;
+            return sprite;
+        }
+    }
+}
