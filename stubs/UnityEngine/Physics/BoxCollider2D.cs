@@ -18,8 +18,7 @@ namespace UnityEngine
 
         public override bool OverlapPoint(Vector2 point)
         {
-            Vector2 local = (Vector2)transform.InverseTransformPoint(point) - offset;
-            return Mathf.Abs(local.x) <= Mathf.Abs(size.x) * 0.5f && Mathf.Abs(local.y) <= Mathf.Abs(size.y) * 0.5f;
+            return PolygonContains(WorldCorners(), point);
         }
 
         internal override bool OverlapCircle(Vector2 center, float radius)
