@@ -12,6 +12,8 @@ using Xunit;
 
 public abstract class GameTest : IDisposable
 {
+    static readonly System.Collections.Generic.Dictionary<FieldInfo, object> s_initialValues = new System.Collections.Generic.Dictionary<FieldInfo, object>();
+
     readonly string m_dataDir = Path.Combine(Path.GetTempPath(), "dug1001-tests-" + Guid.NewGuid().ToString("N"));
 
     protected GameTest()
@@ -33,7 +35,13 @@ public abstract class GameTest : IDisposable
             {
                 if (f.IsLiteral || f.IsInitOnly) continue;
                 object value = f.GetValue(null);
-                if (f.FieldType == type || value is UnityEngine.Object || value is Delegate) f.SetValue(null, null);
+                if (f.FieldType.IsValueType || f.FieldType == typeof(string))
+                {
+                    object initial;
+                    if (s_initialValues.TryGetValue(f, out initial)) f.SetValue(null, initial);
+                    else s_initialValues[f] = value;
+                }
+                else if (f.FieldType == type || value is UnityEngine.Object || value is Delegate) f.SetValue(null, null);
                 else if (value is IDictionary dict) dict.Clear();
             }
         }

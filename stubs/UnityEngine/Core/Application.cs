@@ -28,7 +28,9 @@ namespace UnityEngine
             get
             {
                 string dir = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
-                return string.IsNullOrEmpty(dir) ? Path.Combine(AppContext.BaseDirectory, "persistent") : dir;
+                if (string.IsNullOrEmpty(dir)) dir = Path.Combine(AppContext.BaseDirectory, "persistent");
+                Directory.CreateDirectory(dir);
+                return dir;
             }
         }
 

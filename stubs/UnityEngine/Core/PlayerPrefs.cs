@@ -84,7 +84,6 @@ namespace UnityEngine
                 string value = pair.Value is float ? ((float)pair.Value).ToString("R", CultureInfo.InvariantCulture) : pair.Value.ToString();
                 sb.Append(type).Append('\t').Append(Escape(pair.Key)).Append('\t').Append(Escape(value)).Append('\n');
             }
-            Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllText(FilePath, sb.ToString());
         }
     }
