@@ -54,7 +54,7 @@ public class HoverTimesTool : CollisionTriggerTool
 
                         _proBar.hideProgress(0.2f);
                         // Setting the bar to null stops the progress update below and the one on
-                        // the next drag start. OnDragToolEnd still calls hideProgress on it.
+                        // the next drag start.
                         _proBar = null;
                     }
                 }
@@ -100,7 +100,8 @@ public class HoverTimesTool : CollisionTriggerTool
     protected override void OnDragToolEnd(UGUIDrag drag, UnityEngine.EventSystems.PointerEventData eventData)
     {
         base.OnDragToolEnd(drag, eventData);
-        _proBar.hideProgress(0);
+        if (_proBar != null)
+            _proBar.hideProgress(0);
     }
     #endregion
 }

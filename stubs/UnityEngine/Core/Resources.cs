@@ -82,6 +82,15 @@ namespace UnityEngine
                     }
                 }
             }
+            string wav = Path.Combine(folder, path + ".wav");
+            if (systemTypeInstance.IsAssignableFrom(typeof(AudioClip)) && File.Exists(wav))
+            {
+                // A PCM wave file: only its length is kept.
+                byte[] b = File.ReadAllBytes(wav);
+                int channels = BitConverter.ToInt16(b, 22), rate = BitConverter.ToInt32(b, 24), bits = BitConverter.ToInt16(b, 34);
+                int data = BitConverter.ToInt32(b, 40);
+                return AudioClip.Create(Path.GetFileName(path), data / (channels * bits / 8), channels, rate, false);
+            }
             return null;
         }
 
