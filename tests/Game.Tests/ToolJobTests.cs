@@ -168,7 +168,7 @@ public class ToolJobTests : GameTest
         Assert.True(dose.color.a == 1 && dose.transform.localScale == Vector3.one);
         Assert.True(spray._particleSystem.isPlaying && spray.toolFinished);
         Assert.True(label.toolFinished && !label.colliders[0].enabled);
-        Assert.Equal(2, GameObject.Find("/Canvas").transform.childCount);
+        Assert.Equal(2, GameObject.Find("/Canvas").transform.childCount); // the spoon's and the label's stars
         Assert.Equal(1f, glued.color.a);
         Assert.True(pill.transform.localScale == Vector3.zero && pill.tool_default_Image.color.a == 0 && !pill.drag.enabled);
 
@@ -237,19 +237,16 @@ public class ToolJobTests : GameTest
         clean.collidersContainer = items;
         clean.plate = plate;
         clean.MoveingSprite = clean.PlaceSprite = new[] { Sprite() };
-        clean.cleanSoundPath = "";
         // The cup one carries both in one drag; the snot one shows the count on the bar.
         CupCleanTool cup = Tool<CupCleanTool>();
         cup.collidersContainer = cups;
         cup.plate = cupPlate;
         cup.MoveingSprite = cup.PlaceSprite = new[] { Sprite(), Sprite() };
-        cup.cleanSoundPath = "";
         cup.cleanCount = 2;
         SnotCleanTool snot = Tool<SnotCleanTool>();
         snot.collidersContainer = snots;
         snot.plate = snotPlate;
         snot.MoveingSprite = snot.PlaceSprite = new[] { Sprite(), Sprite() };
-        snot.cleanSoundPath = "";
         snot.cleanCount = 2;
         var bars = new List<float>();
         snot.OnCatchSuccessEvent.AddListener(() => bars.Add(Bar.GetPersent()));
@@ -291,7 +288,6 @@ public class ToolJobTests : GameTest
         match.collidersContainer = box;
         match._CandleBox = candleBox;
         match._Candle = candle.transform;
-        match.cleanSoundPath = match.matchFireSound = "";
         var counts = new[] { Count(match.OnCatchSpriteEvent), Count(match.OnCatchSuccessEvent) };
         bool lit = false;
         Watch(() => lit |= fire.localScale == Vector3.one && candleFire.localScale == Vector3.zero);

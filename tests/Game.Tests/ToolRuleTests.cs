@@ -120,7 +120,6 @@ public class ToolRuleTests : GameTest
         tool.collidersContainer = items;
         tool.plate = plate;
         tool.MoveingSprite = tool.PlaceSprite = new[] { Sprite() };
-        tool.cleanSoundPath = "";
         var placed = Count(tool.OnCatchSuccessEvent);
 
         Rub(tool, 10, At(item));
