@@ -137,6 +137,7 @@ public class Level2Tests : GameTest
     public void SpaCareMakeupAndDressSaveShadeAndReturnToMap()
     {
         Start();
+        Assert.Equal("M1_酒吧6", content._isMainModel.animator.currentState);
         Assert.False(cloth.enabled);
 
         Care();
