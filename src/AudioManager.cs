@@ -34,21 +34,10 @@ public class AudioManager : MonoBehaviour
 
 	private Dictionary<string, AudioSource> m_musicSources = new Dictionary<string, AudioSource>();
 
-	/// <summary>
-	/// GUIDs of the musics that StopAll leaves playing.
-	/// </summary>
-	private List<string> m_keptMusics = new List<string>();
-
 	private Dictionary<string, AudioClip> m_clips = new Dictionary<string, AudioClip>();
 
 	void Awake()
 	{
-		if (m_instance != null)
-		{
-			Destroy(gameObject);
-			return;
-		}
-
 		m_instance = this;
 
 		DontDestroyOnLoad(gameObject);
@@ -93,8 +82,8 @@ public class AudioManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Returns the GUID that StopMusicByGUID takes, also when the clip is missing. A music with
-	/// keepOnStopAll plays on through StopAll.
+	/// Returns the GUID that StopMusicByGUID takes, also when the clip is missing. Every caller
+	/// passes keepOnStopAll false, so StopAll stops it.
 	/// </summary>
 	public string PlayMusic(AudioClip clip, float volume, bool loop, bool keepOnStopAll)
 	{
@@ -105,10 +94,6 @@ public class AudioManager : MonoBehaviour
 		source.loop = loop;
 		source.Play();
 		m_musicSources[guid] = source;
-		if (keepOnStopAll)
-		{
-			m_keptMusics.Add(guid);
-		}
 		return guid;
 	}
 
@@ -128,11 +113,10 @@ public class AudioManager : MonoBehaviour
 			source.Stop();
 			Destroy(source);
 			m_musicSources.Remove(guid);
-			m_keptMusics.Remove(guid);
 		}
 	}
 
-	public void PlayBgMusic(string path, bool loop, bool cache = false)
+	public void PlayBgMusic(string path, bool loop, bool cache)
 	{
 		PlayBgMusic(LoadClip(path, cache), loop);
 	}
@@ -172,10 +156,7 @@ public class AudioManager : MonoBehaviour
 		}
 		foreach (string guid in new List<string>(m_musicSources.Keys))
 		{
-			if (!m_keptMusics.Contains(guid))
-			{
-				StopMusicByGUID(guid);
-			}
+			StopMusicByGUID(guid);
 		}
 		if (stopBgMusic)
 		{

@@ -1,6 +1,6 @@
 /*
- * Base of the level pages. Start runs the preload, which ends in PreLoadComplete; the pages
- * override both. EVENT_REMOVE_LOADING is the Messenger event of the loading screen's removal.
+ * Base of the level pages. The pages override Start, which runs the preload, and PreLoadComplete,
+ * where it ends. EVENT_REMOVE_LOADING is the Messenger event of the loading screen's removal.
  */
 using UnityEngine;
 
@@ -10,7 +10,6 @@ public abstract class BasePageManager : MonoBehaviour
 
 	protected virtual void Start()
 	{
-		StartPreLoad();
 	}
 
 	/// <summary>

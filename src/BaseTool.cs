@@ -18,15 +18,8 @@ public class BaseTool : MonoBehaviour, IPointerDownHandler, IPointerClickHandler
     // Played when the tool is touched; empty means silent.
     public string clickToolSoundPath = string.Empty;
 
-    // Looped while the tool is dragged; empty means silent.
-    public string dragingToolSoundPath = string.Empty;
-
     [SerializeField]
     protected UnityEvent m_OnToolStart = new UnityEvent();
-    public UnityEvent onToolStartEvent
-    {
-        get { return m_OnToolStart; }
-    }
 
     [SerializeField]
     private UnityEvent m_OnDragBegin = new UnityEvent();
@@ -48,7 +41,7 @@ public class BaseTool : MonoBehaviour, IPointerDownHandler, IPointerClickHandler
         get { return GetComponent<UGUIDrag>(); }
     }
 
-    // GUID of the looping sound that plays while the tool is dragged.
+    // GUID of a looping sound a tool plays while it is dragged; the drag's end stops it.
     protected string m_dragingToolSoundId;
 
     private bool m_toolFinished = false;
@@ -110,10 +103,7 @@ public class BaseTool : MonoBehaviour, IPointerDownHandler, IPointerClickHandler
 
     protected virtual void OnDragToolBegin(UGUIDrag drag, PointerEventData eventData)
     {
-        if (!string.IsNullOrEmpty(dragingToolSoundPath))
-        {
-            m_dragingToolSoundId = AudioManager.Instance.PlayMusic(dragingToolSoundPath, 1f, true, false, true);
-        }
+
     }
 
     protected virtual void OnDragTool(UGUIDrag drag, PointerEventData eventData)

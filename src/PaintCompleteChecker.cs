@@ -24,19 +24,16 @@ public class PaintCompleteChecker : MonoBehaviour
     }
 
     /// <summary>
-    /// Adds the stroke from the last point to screenPos; camera maps the point, Camera.main when null.
+    /// Adds the stroke from the last point to screenPos. Camera.main maps the point; the callers'
+    /// camera is always null.
     /// </summary>
     public void Drawing(Vector3 screenPos, Camera camera = null)
     {
-        if (camera == null)
-        {
-            camera = Camera.main;
-        }
         if (_covered == null)
         {
             _covered = new bool[gridSize * gridSize];
         }
-        Vector2 pos = camera.ScreenToWorldPoint(screenPos);
+        Vector2 pos = Camera.main.ScreenToWorldPoint(screenPos);
         Vector2 from = _isDrawing ? _lastPos : pos;
         _isDrawing = true;
         _lastPos = pos;

@@ -9,7 +9,7 @@ using DG.Tweening;
 /// </summary>
 public class Plate : MonoBehaviour
 {
-    // When set, a placed sprite grows in before the callback; otherwise the callback is immediate.
+    // Every tool that uses the plate sets it; a placed sprite always grows in before the callback.
     public bool showSetSpriteEffect = false;
 
     public event Action OnShowEnd;
@@ -32,11 +32,8 @@ public class Plate : MonoBehaviour
     void Start()
     {
         m_scale = transform.localScale;
-        if (!m_isShowing)
-        {
-            transform.localScale = Vector3.zero;
-            setCollidersEnable(false);
-        }
+        transform.localScale = Vector3.zero;
+        setCollidersEnable(false);
     }
 
     public void showPlate()
@@ -73,7 +70,7 @@ public class Plate : MonoBehaviour
     }
 
     /// <summary>
-    /// Lays the sprite on the plate, where it stays, then calls onDone.
+    /// Lays the sprite on the plate, where it stays, and grows it in; then calls onDone.
     /// </summary>
     public void setSpriteInPlate(Sprite sprite, Action onDone)
     {
@@ -83,18 +80,10 @@ public class Plate : MonoBehaviour
         img.raycastTarget = false;
         img.SetNativeSize();
         go.transform.SetParent(transform, false);
-
-        if (showSetSpriteEffect)
-        {
-            go.transform.localScale = Vector3.zero;
-            go.transform.DOScale(Vector3.one, 0.3f).SetEase(Ease.OutBack).OnComplete(() => {
-                onDone();
-            });
-        }
-        else
-        {
+        go.transform.localScale = Vector3.zero;
+        go.transform.DOScale(Vector3.one, 0.3f).SetEase(Ease.OutBack).OnComplete(() => {
             onDone();
-        }
+        });
     }
 
     void setCollidersEnable(bool enable)

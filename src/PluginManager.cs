@@ -58,12 +58,6 @@ public class PluginManager : MonoBehaviour, IAdsInterface, IIAPInterface, IInter
 
 	void Awake()
 	{
-		if (m_instance != null)
-		{
-			Destroy(gameObject);
-			return;
-		}
-
 		m_instance = this;
 
 		DontDestroyOnLoad(gameObject);

@@ -8,11 +8,6 @@ using UnityEngine.EventSystems;
 
 public class UIButtonDown : MonoBehaviour, IPointerDownHandler
 {
-	/// <summary>
-	/// Resources path of the sound played on each press; empty means silent.
-	/// </summary>
-	public string soundPath = string.Empty;
-
 	private Action m_onDown;
 
 	private Action<GameObject> m_onDownObj;
@@ -39,10 +34,6 @@ public class UIButtonDown : MonoBehaviour, IPointerDownHandler
 
 	public void OnPointerDown(PointerEventData eventData)
 	{
-		if (!string.IsNullOrEmpty(soundPath))
-		{
-			AudioManager.Instance.PlaySoundEffect(soundPath);
-		}
 		if (m_onDown != null)
 		{
 			m_onDown();

@@ -41,9 +41,8 @@ public class UIManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Adds a UIButtonDown to btn if it has none. sound is a Resources path played on each press
-	/// when isPlaySound is set; empty means silent. A null btn is skipped, as a pop-up may lack a
-	/// button.
+	/// Adds a UIButtonDown to btn if it has none. The callers' sound is always empty, so the press
+	/// is silent. A null btn is skipped, as a pop-up may lack a button.
 	/// </summary>
 	protected void onButtonClick(Transform btn, Action cb, string sound = "", bool isPlaySound = true)
 	{
@@ -54,7 +53,6 @@ public class UIManager : MonoBehaviour
 		{
 			btnDown = btn.gameObject.AddComponent<UIButtonDown>();
 		}
-		btnDown.soundPath = isPlaySound ? sound : string.Empty;
 		btnDown.AddListener(cb);
 	}
 

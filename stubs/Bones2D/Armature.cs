@@ -20,15 +20,5 @@ namespace Bones2D
         {
             m_meshTextures[spriteMeshName] = texture;
         }
-
-        /// <summary>
-        /// Stand-in only: the texture last put on a sprite mesh, or null.
-        /// </summary>
-        public Texture2D GetSpriteMeshTexture(string spriteMeshName)
-        {
-            Texture2D texture;
-            m_meshTextures.TryGetValue(spriteMeshName, out texture);
-            return texture;
-        }
     }
 }

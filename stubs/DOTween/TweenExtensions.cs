@@ -12,12 +12,6 @@ namespace DG.Tweening
             return t;
         }
 
-        public static T Pause<T>(this T t) where T : Tween
-        {
-            t.isPlaying = false;
-            return t;
-        }
-
         public static void Kill(this Tween t, bool complete = false)
         {
             if (!t.active || t.sequenceParent != null)
@@ -25,21 +19,6 @@ namespace DG.Tweening
             if (complete)
                 t.GotoEnd();
             DOTween.Remove(t);
-        }
-
-        public static void Complete(this Tween t)
-        {
-            t.GotoEnd();
-        }
-
-        public static bool IsActive(this Tween t)
-        {
-            return t.active;
-        }
-
-        public static bool IsPlaying(this Tween t)
-        {
-            return t.isPlaying;
         }
 
         // Yielded in a coroutine: waits while the tween is alive and not complete.

@@ -4,6 +4,5 @@ namespace Spine {
 		public float R { get; set; } = 1;
 		public float G { get; set; } = 1;
 		public float B { get; set; } = 1;
-		public float A { get; set; } = 1;
 	}
 }

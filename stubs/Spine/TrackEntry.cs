@@ -1,4 +1,4 @@
-// Stand-in for the Spine runtime (spine-csharp): a track entry as AnimationState set or queued it.
+// Stand-in for the Spine runtime (spine-csharp): a track entry as AnimationState set it.
 namespace Spine {
 	public class TrackEntry {
 		internal TrackEntry (int trackIndex, Animation animation, bool loop, float delay) {
@@ -12,7 +12,5 @@ namespace Spine {
 		public Animation Animation { get; private set; }
 		public bool Loop { get; set; }
 		public float Delay { get; set; }
-		/// <summary>The entry queued after this one by AddAnimation, or null.</summary>
-		public TrackEntry Next { get; internal set; }
 	}
 }

@@ -3,10 +3,5 @@ using UnityEngine.UI;
 
 namespace Spine.Unity {
 	public class SkeletonGraphic : MaskableGraphic {
-		private Skeleton skeleton = new Skeleton();
-		private Spine.AnimationState state = new Spine.AnimationState();
-
-		public Skeleton Skeleton { get { return skeleton; } }
-		public Spine.AnimationState AnimationState { get { return state; } }
 	}
 }

@@ -8,13 +8,8 @@ namespace UnityEngine
     public enum RuntimePlatform
     {
         OSXEditor = 0,
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
         WindowsEditor = 7,
-        IPhonePlayer = 8,
-        Android = 11,
-        LinuxPlayer = 13,
-        LinuxEditor = 16
+        Android = 11
     }
 
     public static class Application
@@ -42,7 +37,5 @@ namespace UnityEngine
                 return string.IsNullOrEmpty(dir) ? Path.Combine(AppContext.BaseDirectory, "StreamingAssets") : dir;
             }
         }
-
-        public static bool isPlaying { get { return true; } }
     }
 }

@@ -6,14 +6,11 @@ using System.Collections.Generic;
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
 
     [Serializable]
     public abstract class UnityEventBase
     {
         internal List<Delegate> m_calls = new List<Delegate>();
-
-        public void RemoveAllListeners() { m_calls.Clear(); }
 
         internal UnityEventBase CloneWith(Func<object, object> remap)
         {
@@ -28,31 +25,16 @@ namespace UnityEngine.Events
         }
 
         protected void AddCall(Delegate call) { m_calls.Add(call); }
-
-        protected void RemoveCall(Delegate call) { m_calls.Remove(call); }
     }
 
     [Serializable]
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { AddCall(call); }
-        public void RemoveListener(UnityAction call) { RemoveCall(call); }
 
         public void Invoke()
         {
             foreach (Delegate d in m_calls.ToArray()) ((UnityAction)d)();
-        }
-    }
-
-    [Serializable]
-    public abstract class UnityEvent<T0> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0> call) { AddCall(call); }
-        public void RemoveListener(UnityAction<T0> call) { RemoveCall(call); }
-
-        public void Invoke(T0 arg0)
-        {
-            foreach (Delegate d in m_calls.ToArray()) ((UnityAction<T0>)d)(arg0);
         }
     }
 }

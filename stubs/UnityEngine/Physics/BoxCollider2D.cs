@@ -20,10 +20,5 @@ namespace UnityEngine
         {
             return PolygonContains(WorldCorners(), point);
         }
-
-        internal override bool OverlapCircle(Vector2 center, float radius)
-        {
-            return PolygonOverlapsCircle(WorldCorners(), center, radius);
-        }
     }
 }

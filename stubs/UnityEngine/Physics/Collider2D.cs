@@ -11,8 +11,6 @@ namespace UnityEngine
         /// <summary>Whether a world point lies in the shape.</summary>
         public abstract bool OverlapPoint(Vector2 point);
 
-        internal abstract bool OverlapCircle(Vector2 center, float radius);
-
         /// <summary>Point in polygon (even-odd) on world vertices.</summary>
         internal static bool PolygonContains(Vector2[] poly, Vector2 p)
         {
@@ -26,32 +24,6 @@ namespace UnityEngine
                 }
             }
             return inside;
-        }
-
-        /// <summary>A circle overlaps a polygon when its centre is inside or an edge comes within its radius.</summary>
-        internal static bool PolygonOverlapsCircle(Vector2[] poly, Vector2 center, float radius)
-        {
-            if (poly.Length == 0)
-            {
-                return false;
-            }
-            if (PolygonContains(poly, center))
-            {
-                return true;
-            }
-            float r2 = radius * radius;
-            for (int i = 0, j = poly.Length - 1; i < poly.Length; j = i++)
-            {
-                Vector2 a = poly[j];
-                Vector2 ab = poly[i] - a;
-                float len2 = ab.sqrMagnitude;
-                float t = len2 > 0f ? Mathf.Clamp01(Vector2.Dot(center - a, ab) / len2) : 0f;
-                if ((a + ab * t - center).sqrMagnitude <= r2)
-                {
-                    return true;
-                }
-            }
-            return false;
         }
 
         internal Bounds PolygonBounds(Vector2[] poly)

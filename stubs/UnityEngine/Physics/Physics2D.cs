@@ -19,38 +19,9 @@ namespace UnityEngine
             return live;
         }
 
-        public static Collider2D OverlapPoint(Vector2 point)
-        {
-            foreach (Collider2D col in LiveColliders())
-            {
-                if (col.OverlapPoint(point))
-                {
-                    return col;
-                }
-            }
-            return null;
-        }
-
         public static Collider2D[] OverlapPointAll(Vector2 point)
         {
             return LiveColliders().FindAll(col => col.OverlapPoint(point)).ToArray();
-        }
-
-        public static Collider2D OverlapCircle(Vector2 point, float radius)
-        {
-            foreach (Collider2D col in LiveColliders())
-            {
-                if (col.OverlapCircle(point, radius))
-                {
-                    return col;
-                }
-            }
-            return null;
-        }
-
-        public static Collider2D[] OverlapCircleAll(Vector2 point, float radius)
-        {
-            return LiveColliders().FindAll(col => col.OverlapCircle(point, radius)).ToArray();
         }
     }
 }

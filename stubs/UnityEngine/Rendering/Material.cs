@@ -3,15 +3,9 @@ namespace UnityEngine
 {
     public class Material : Object
     {
-        private Shader m_Shader;
         // The usual shader default for _Color.
         private Color m_Color = Color.white;
         private Texture m_MainTexture;
-
-        public Material(Shader shader)
-        {
-            m_Shader = shader;
-        }
 
         public Color color
         {

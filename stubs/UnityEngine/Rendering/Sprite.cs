@@ -3,16 +3,10 @@ namespace UnityEngine
 {
     public sealed class Sprite : Object
     {
-        private Texture2D m_Texture;
         private Rect m_Rect;
 
         private Sprite()
         {
-        }
-
-        public Texture2D texture
-        {
-            get { return m_Texture; }
         }
 
         public Rect rect
@@ -23,7 +17,6 @@ namespace UnityEngine
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
             Sprite sprite = new Sprite();
-            sprite.m_Texture = texture;
             sprite.m_Rect = rect;
             return sprite;
         }
