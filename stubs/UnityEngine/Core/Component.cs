@@ -75,10 +75,10 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
                 return null;
             }
-            return EngineLoop.StartCoroutine(this, routine, null);
+            return EngineLoop.StartCoroutine(this, routine);
         }
 
-        public void StopCoroutine(Coroutine routine) { EngineLoop.StopCoroutine(this, routine, null, null); }
+        public void StopCoroutine(Coroutine routine) { EngineLoop.StopCoroutine(this, routine); }
 
         public void Invoke(string methodName, float time) { EngineLoop.AddInvoke(this, methodName, time, -1f); }
         public void CancelInvoke(string methodName) { EngineLoop.CancelInvoke(this, methodName); }

@@ -151,26 +151,19 @@ namespace UnityEngine
 
         // ---- coroutines ----
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             Coroutine co = new Coroutine();
             co.m_owner = owner;
-            co.m_routine = routine;
-            co.m_methodName = methodName;
             co.m_stack.Push(routine);
             s_coroutines.Add(co);
             Step(co);
             return co;
         }
 
-        internal static void StopCoroutine(MonoBehaviour owner, Coroutine co, IEnumerator routine, string methodName)
+        internal static void StopCoroutine(MonoBehaviour owner, Coroutine co)
         {
-            foreach (Coroutine c in s_coroutines.ToArray())
-            {
-                if (c.m_owner != (object)owner) continue;
-                if ((co != null && c == co) || (routine != null && c.m_routine == routine) || (methodName != null && c.m_methodName == methodName))
-                    Finish(c);
-            }
+            if (co != null && co.m_owner == (object)owner) Finish(co);
         }
 
         internal static void StopAllCoroutines(MonoBehaviour owner)
