@@ -38,7 +38,6 @@ public static class Program
         GameObject cover = new GameObject("AdCover");
         cover.transform.SetParent(root.transform, false);
         cover.AddComponent<Image>();
-        Resources.RegisterPrefab("DUG1001/SceneLoading2", root);
         root.SetActive(true);
         return root;
     }
