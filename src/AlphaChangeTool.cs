@@ -286,7 +286,7 @@ public class AlphaChangeTool : CollisionTriggerTool
         // An empty colliders array divides by zero here and gives NaN.
         alphaper = alphaper / colliders.Length *100;
 
-        if( _UseType == HoverType.Show || _UseType == HoverType.Hide )
+        if( _UseType == HoverType.Show || _UseType == HoverType.Hide || _UseType == HoverType.None )
         {
             _proBar.SetPersent(alphaper);
         }

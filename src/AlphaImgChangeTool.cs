@@ -275,7 +275,7 @@ public class AlphaImgChangeTool : CollisionTriggerTool
         // Divides by zero when there are no colliders.
         alphaper = alphaper / colliders.Length * 100;
 
-        if (_UseType == HoverType.Show || _UseType == HoverType.Hide)
+        if (_UseType == HoverType.Show || _UseType == HoverType.Hide || _UseType == HoverType.None)
         {
             _proBar.SetPersent(alphaper);
         }

@@ -96,8 +96,8 @@ public class AlphaPainterChangeTool : CollisionTriggerTool
             _proBar.showProgress();
             _proBar.SetPersent(_proBarValue);
         }
-        // Sets every canvas to alpha 1 once, which makes the initial value of _TypeNow irrelevant
-        // to the canvases. Each collider must carry a RenderTexturePainter, or this throws.
+        // Sets every canvas once to where the first pass starts: 0 for a Show pass, 1 for a Hide
+        // pass. Each collider must carry a RenderTexturePainter, or this throws.
         initCanvasAlpha();
     }
 
@@ -109,7 +109,7 @@ public class AlphaPainterChangeTool : CollisionTriggerTool
             _isInitCanvas = true;
             foreach ( Collider2D item in colliders)
             {
-                item.GetComponent<RenderTexturePainter>().canvasAlpha = 1;
+                item.GetComponent<RenderTexturePainter>().canvasAlpha = _TypeNow == HoverType.Show ? 0 : 1;
             }
         }
     }
@@ -321,7 +321,7 @@ public class AlphaPainterChangeTool : CollisionTriggerTool
         // An empty colliders array divides 0 by 0 here and yields NaN.
         nowper = nowper / colliders.Length * 100;
 
-        if (_UseType == HoverType.Show || _UseType == HoverType.Hide)
+        if (_UseType == HoverType.Show || _UseType == HoverType.Hide || _UseType == HoverType.None)
         {
             _proBar.SetPersent(nowper);
         }

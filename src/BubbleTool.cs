@@ -153,8 +153,8 @@ public class BubbleTool : CollisionTriggerTool
         // Random.value is never below 0, so rx and ry are 1 except when it is exactly 0.
         float rx = Random.value > 0 ? 1 : -1;
         float ry = Random.value > 0 ? 1 : -1;
-        // pos is a local copy and is not written back to the transform.
         pos += new Vector3(Random.Range(minDistance, maxDistance) * rx, Random.Range(minDistance, maxDistance) * ry, -(m_Bubbles.Count)*0.001f);
+        bubbleTrans.localPosition = pos;
 
         m_Bubbles.Add(bubbleTrans);
 

@@ -90,7 +90,7 @@ public class CollisionTriggerTool : BaseTool
 
 	protected virtual void OnToolHover (Collider2D[] hoverObjs)
 	{
-		if(colliders != null && colliders.Length>0)
+		if(hoverObjs != null && hoverObjs.Length>0)
         {
             m_onHoverCollisions.Invoke();
         }

@@ -52,7 +52,7 @@ public class GlueShowTool: CollisionTriggerTool
         // Moves to 0.7 world units above the target, then 50 right and 50 down locally; the fade
         // below starts at 0.6s, just after the first move ends at 0.5s.
         sequence.Append(transform.DOMove(col.transform.position + new Vector3(0,0.7f,0), 0.5f));
-        sequence.Append(transform.DOLocalMove(transform.localPosition + new Vector3(50, -50, 0), 0.5f));
+        sequence.Append(transform.DOLocalMove(new Vector3(50, -50, 0), 0.5f).SetRelative());
         sequence.OnComplete(()=> 
         {
             m_drag.BackPosition();

@@ -23,7 +23,12 @@ public class ProgressBar : MonoBehaviour {
 
 	public static ProgressBar AddBarToScene()
 	{
-		ProgressBar target = GameObject.Find("/progressPath").GetComponentInChildren<ProgressBar>();
+		GameObject path = GameObject.Find("/progressPath");
+		if (path == null)
+		{
+			return null;
+		}
+		ProgressBar target = path.GetComponentInChildren<ProgressBar>();
 
 		if (target == null)
 		{

@@ -27,7 +27,8 @@ namespace DG.Tweening
         internal static Tweener To(UnityEngine.Object target, Func<float> get, Action<float> set, float endValue, float duration, bool snapping = false)
         {
             float start = 0f;
-            return new Tweener(target, duration, () => start = get(), e => {
+            Tweener t = null;
+            return t = new Tweener(target, duration, () => { start = get(); if (t.isRelative) endValue += start; }, e => {
                 float v = start + (endValue - start) * e;
                 set(snapping ? Mathf.Round(v) : v);
             });
@@ -37,7 +38,8 @@ namespace DG.Tweening
         internal static Tweener To(UnityEngine.Object target, Func<Vector3> get, Action<Vector3> set, Vector3 endValue, float duration, bool snapping = false)
         {
             Vector3 start = Vector3.zero;
-            return new Tweener(target, duration, () => start = get(), e => {
+            Tweener t = null;
+            return t = new Tweener(target, duration, () => { start = get(); if (t.isRelative) endValue += start; }, e => {
                 Vector3 v = start + (endValue - start) * e;
                 set(snapping ? new Vector3(Mathf.Round(v.x), Mathf.Round(v.y), Mathf.Round(v.z)) : v);
             });

@@ -9,6 +9,13 @@ namespace DG.Tweening
             return t;
         }
 
+        // The end value is taken as an offset from the value the tween starts from.
+        public static T SetRelative<T>(this T t) where T : Tweener
+        {
+            t.isRelative = true;
+            return t;
+        }
+
         public static T SetDelay<T>(this T t, float delay) where T : Tween
         {
             t.delay = delay;

@@ -6,6 +6,7 @@ namespace DG.Tweening
     public class Tweener : Tween
     {
         internal Ease ease = Ease.OutQuad;
+        internal bool isRelative;
 
         readonly Action m_ReadStart;
         readonly Action<float> m_Set;

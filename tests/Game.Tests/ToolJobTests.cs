@@ -26,6 +26,10 @@ public class ToolJobTests : GameTest
         RenderTexturePainter paint = Target("paint", 2, 2).gameObject.AddComponent<RenderTexturePainter>();
         paint.canvasAlpha = 0.5f;
         AlphaPainterChangeTool painter = Tool<AlphaPainterChangeTool>(paint.GetComponent<Collider2D>());
+        // A Show painter starts its canvas clear and fades it in.
+        RenderTexturePainter ink = Target("ink", 6, 2).gameObject.AddComponent<RenderTexturePainter>();
+        AlphaPainterChangeTool inker = Tool<AlphaPainterChangeTool>(ink.GetComponent<Collider2D>());
+        inker._UseType = AlphaPainterChangeTool.HoverType.Show;
         BoxCollider2D shade = Target("shade", 4, 2);
         Tool3AlphaChange tool3 = Tool<Tool3AlphaChange>(shade);
         var ends = new[] { Count(ui.OnfinishToolevent), Count(painter.OnfinishToolevent), Count(tool3.OnfinishToolevent) };
@@ -34,7 +38,10 @@ public class ToolJobTests : GameTest
         Assert.InRange(Alpha(a), 0.1f, 0.9f);
         Assert.Equal(1f, Alpha(b));
         Assert.Equal((1 - Alpha(a)) * 50, Bar.GetPersent(), 3);
+        Rub(inker, 8, At(ink));
+        Assert.InRange(ink.canvasAlpha, 0.1f, 0.9f);
         Rub(tool, 40, At(a), At(b));
+        Rub(inker, 50, At(ink));
         Rub(ui, 50, At(spot));
         Rub(painter, 50, At(paint));
         Rub(tool3, 50, At(shade));
@@ -45,6 +52,7 @@ public class ToolJobTests : GameTest
         Assert.True(At(tool) == Home);
         Assert.Equal(0, Markers.childCount);
         Assert.True(spot.color.a == 1 && paint.canvasAlpha == 0 && Alpha(shade) == 0);
+        Assert.True(ink.canvasAlpha == 1 && inker.toolFinished);
         Assert.All(ends, e => Assert.Equal(1, e()));
         Assert.True(!tool3.toolFinished && tool3.IsToolEnable() && shade.enabled);
         AssertNoErrors();
@@ -95,7 +103,7 @@ public class ToolJobTests : GameTest
         var full = Count(foam.onComplete);
         Vector3 left = new Vector3(-1.9f, 0, 0), right = new Vector3(1.9f, 0, 0);
 
-        Sweep(foam, 10, left, new Vector3(-1, 0, 0));
+        Sweep(foam, 3, left, new Vector3(-1, 0, 0));
         Assert.InRange(foam.bubbles.Count, 1, 4);
         Assert.Equal(foam.progress * 100, Bar.GetPersent(), 3);
         Sweep(foam, 10, left, right);
@@ -107,7 +115,7 @@ public class ToolJobTests : GameTest
         BubbleRemoveTool rinse = Tool<BubbleRemoveTool>(head);
         rinse._bubble = new List<Transform>(foam.bubbles);
         var rinsed = Count(rinse.onComplete);
-        Sweep(rinse, 10, left, right);
+        Sweep(rinse, 10, left + new Vector3(0, 0.5f, 0), right + new Vector3(0.7f, 0.5f, 0));
         Run(1f);
         Assert.All(foam.bubbles, t => Assert.True(t == null));
         Assert.True(rinsed() == 1 && rinse.toolFinished);
@@ -142,6 +150,9 @@ public class ToolJobTests : GameTest
         GlueShowTool glue = Drop<GlueShowTool>();
         Image glued = glue.colliders[0].gameObject.AddComponent<Image>();
         glued.color = Color.clear;
+        // The glue moves above the target, then 50 right and 50 down from there.
+        Vector3 far = Vector3.zero;
+        Watch(() => { if (At(glue).x > far.x) far = At(glue); });
         BagMiniDrag pill = Drop<BagMiniDrag>(), wrong = Drop<BagMiniDrag>();
         wrong.name = "noPill";
         var confirms = new[] { Count(hover.OnHoverconfirmEvent), Count(l4.OnHoverconfirmEvent), Count(l5.OnHoverconfirmEvent),
@@ -170,6 +181,7 @@ public class ToolJobTests : GameTest
         Assert.True(label.toolFinished && !label.colliders[0].enabled);
         Assert.Equal(2, GameObject.Find("/Canvas").transform.childCount); // the spoon's and the label's stars
         Assert.Equal(1f, glued.color.a);
+        Assert.True(Mathf.Abs(far.x - 52) < 0.1f && Mathf.Abs(far.y + 48.3f) < 0.1f, far.ToString());
         Assert.True(pill.transform.localScale == Vector3.zero && pill.tool_default_Image.color.a == 0 && !pill.drag.enabled);
 
         stay.BackPosition();

@@ -23,11 +23,18 @@ public class ToolRuleTests : GameTest
         BoxCollider2D mine = Target("mine", 0, 1);
         Target("other", 2, 1);
         HoverProbe probe = Tool<HoverProbe>(mine);
+        BubbleRemoveTool rinse = Tool<BubbleRemoveTool>(mine);
+        rinse._bubble = new List<Transform>();
+        var rinseHovers = Count(rinse.onHoverCollisionsEvt);
 
         Rub(probe, 10, new Vector3(2, 1, 0), At(mine), new Vector3(2, -1, 0));
         Assert.NotEmpty(probe.hovered);
         Assert.All(probe.hovered, n => Assert.Equal("mine", n));
         Assert.Equal(1, probe.outs);
+        Rub(rinse, 10, new Vector3(2, 1, 0));
+        Assert.Equal(0, rinseHovers());
+        Rub(rinse, 10, At(mine));
+        Assert.NotEqual(0, rinseHovers());
         AssertNoErrors();
     }
 
