@@ -20,6 +20,7 @@ public class BagMiniGame : MonoBehaviour {
     public System.Action<bool> _CallBack = null;
     private int _finishNum = 0;
     private bool _finishConfirm = false;
+    private bool _isClosing = false;
 
     public static GameObject ShowMiniGame()
     {
@@ -160,6 +161,11 @@ public class BagMiniGame : MonoBehaviour {
 
     protected virtual void Close()
     {
+        if (_isClosing)
+        {
+            return;
+        }
+        _isClosing = true;
         AudioManager.Instance.PlaySoundEffect(GameData.Instance.projectPrivateSymbol + "/UI/pop_up_close");
 
         PopUp.DOScale(Vector3.zero, 0.3f).SetEase(Ease.OutBack).SetDelay(0.2f).OnComplete(new TweenCallback(() => {

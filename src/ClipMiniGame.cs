@@ -15,6 +15,7 @@ public class ClipMiniGame : MonoBehaviour
 	public Action<bool> _CallBack;
 	private Transform _Panel;
 	private bool _finishConfirm = false;
+	private bool _isClosing = false;
 
 	/// <summary>
 	/// Only 1 or -1 are accepted; other values are ignored and the panel keeps its current
@@ -114,6 +115,11 @@ public class ClipMiniGame : MonoBehaviour
 	/// </summary>
 	protected virtual void Close()
 	{
+		if (_isClosing)
+		{
+			return;
+		}
+		_isClosing = true;
 		AudioManager.Instance.PlaySoundEffect(GameData.Instance.projectPrivateSymbol + "/UI/pop_up_close");
 		PopUp.DOScale(Vector3.zero,0.3f).SetEase(Ease.OutBack).SetDelay(0.2f).OnComplete(()=>{
 			Mask.DOFade(0f,0.3f).OnComplete(()=>{

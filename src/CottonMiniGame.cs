@@ -22,6 +22,7 @@ public class CottonMiniGame : MonoBehaviour
 	private Transform _Panel;
 
 	private bool _finishConfirm;
+	private bool _isClosing = false;
 
 	public static GameObject ShowMiniGame()
 	{
@@ -104,6 +105,11 @@ public class CottonMiniGame : MonoBehaviour
 	/// </summary>
 	protected virtual void Close()
 	{
+		if (_isClosing)
+		{
+			return;
+		}
+		_isClosing = true;
 		AudioManager.Instance.PlaySoundEffect(GameData.Instance.projectPrivateSymbol + "/UI/pop_up_close");
 		PopUp.DOScale(Vector3.zero, 0.3f).SetEase(Ease.OutBack).SetDelay(0.2f)
 			.OnComplete(delegate

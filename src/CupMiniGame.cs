@@ -22,6 +22,7 @@ public class CupMiniGame : MonoBehaviour
 	public Action<bool> _CallBack;
 
 	private bool isfinishAll;
+	private bool _isClosing = false;
 
 	private int finishnum;
 
@@ -140,6 +141,11 @@ public class CupMiniGame : MonoBehaviour
 
 	protected virtual void Close()
 	{
+		if (_isClosing)
+		{
+			return;
+		}
+		_isClosing = true;
 		AudioManager.Instance.PlaySoundEffect(GameData.Instance.projectPrivateSymbol + "/UI/pop_up_close");
 		PopUp.DOScale(Vector3.zero, 0.3f).SetEase(Ease.OutBack).SetDelay(0.2f)
 			.OnComplete(delegate

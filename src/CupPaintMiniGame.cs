@@ -22,6 +22,7 @@ public class CupPaintMiniGame : MonoBehaviour
 	public Sprite _closeBtnDoneSpr;
 
 	private bool _ischangeclosebtnspr;
+	private bool _isClosing = false;
 
 	public static GameObject ShowMiniGame()
 	{
@@ -110,6 +111,11 @@ public class CupPaintMiniGame : MonoBehaviour
 
 	protected virtual void Close()
 	{
+		if (_isClosing)
+		{
+			return;
+		}
+		_isClosing = true;
 		showToolParticles(Vector3.zero);
 		AudioManager.Instance.PlaySoundEffect(GameData.Instance.projectPrivateSymbol + "/UI/pop_up_close");
 		PopUp.DOScale(Vector3.zero, 0.3f).SetEase(Ease.OutBack).SetDelay(0.2f)

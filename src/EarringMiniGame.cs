@@ -30,6 +30,7 @@ public class EarringMiniGame : MonoBehaviour
     public Image _earringFull;
 
     private bool _finishConfirm = false;
+    private bool _isClosing = false;
 
     public static GameObject ShowMiniGame()
     {
@@ -201,9 +202,9 @@ public class EarringMiniGame : MonoBehaviour
         // seconds for 0.4 seconds, so the two do not overlap.
         _DryerTool.transform.DOScale(Vector3.one, 0.1f);
         _DryerTool.transform.parent.DOLocalMoveX(0, 0.8f).SetDelay(0.8f).OnComplete(()=> {
-            for (int i = 0; i < _GlueTool.colliders.Length; i++)
+            for (int i = 0; i < _DryerTool.colliders.Length; i++)
             {
-                _GlueTool.colliders[i].enabled = true;
+                _DryerTool.colliders[i].enabled = true;
             }
         });
 
@@ -245,6 +246,11 @@ public class EarringMiniGame : MonoBehaviour
 
     protected virtual void Close()
     {
+        if (_isClosing)
+        {
+            return;
+        }
+        _isClosing = true;
         AudioManager.Instance.PlaySoundEffect(GameData.Instance.projectPrivateSymbol + "/UI/pop_up_close");
 
         PopUp.DOScale(Vector3.zero, 0.3f).SetEase(Ease.OutBack).SetDelay(0.2f).OnComplete(new TweenCallback(() =>

@@ -39,19 +39,19 @@ public class FacePackHide : MonoBehaviour {
 				}
 				_isstartHide = false;
 				_num = 0;
-				_proBar.SetPersent (100);
+				if(_proBar != null) _proBar.SetPersent (100);
 				_childSpr.sprite = null;
-				_proBar.hideProgress (0.3f);
+				if(_proBar != null) _proBar.hideProgress (0.3f);
 
 				this.enabled = false;
 			}else{
-				_proBar.SetPersent (0);
+				if(_proBar != null) _proBar.SetPersent (0);
 				// Alpha falls linearly with the count: at _num 300 it is 1 - 300/600 = 0.5.
 				_color.a = 1-_num/600f;
 				_childSpr.color = _color;
 				// Integer division maps 0..599 to 0..99 percent, so the bar reads 100 only in the
 				// finish branch.
-				_proBar.SetPersent (_num/6);
+				if(_proBar != null) _proBar.SetPersent (_num/6);
 			}
 		}
 	}

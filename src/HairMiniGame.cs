@@ -121,6 +121,7 @@ public class HairMiniGame : MonoBehaviour
 
     }
     bool _finishConfirm = false;
+    bool _isClosing = false;
     public void ontool2Hover(L5DragTool tool)
     {
         tool.finishTool();
@@ -142,6 +143,11 @@ public class HairMiniGame : MonoBehaviour
 
     protected virtual void Close()
     {
+        if (_isClosing)
+        {
+            return;
+        }
+        _isClosing = true;
         AudioManager.Instance.PlaySoundEffect(GameData.Instance.projectPrivateSymbol + "/UI/pop_up_close");
 
         // Pop-up scales out first, then the mask fades; the object is destroyed before the

@@ -442,6 +442,7 @@ public class L5MedicContent : MonoBehaviour {
 		_phoneShakeAudio = AudioManager.Instance.PlayMusic(GameData.Instance.projectPrivateSymbol+ "/UI/phoneshake", 1,true,false,true);
 	}
 	public void onDeskPhoneTouch(){
+		_deskPhone.GetComponent<SpriteTouch>().enabled = false;
 		if (m_fingerTips != null) {
 			Destroy(m_fingerTips.gameObject);
 			m_fingerTips =null;

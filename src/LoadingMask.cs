@@ -30,9 +30,9 @@ public class LoadingMask : MonoBehaviour {
 
 		yield return new WaitForSeconds (delay);
 
-		Destroy (_instance.gameObject);
+		Destroy (gameObject);
 
-		_instance = null;
+		if (_instance == this) _instance = null;
 	}
 
 }

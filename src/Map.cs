@@ -114,7 +114,7 @@ public class Map : MonoBehaviour
     {
     }
 
-    void onDestory()
+    void OnDestroy()
     {
         _BtnPlay.RemoveListener(OnClickButton);
         _BtnLeft.RemoveListener(OnClickButton);

@@ -87,6 +87,7 @@ public class OilMiniGame : MonoBehaviour
     TDragNoBackTool _candletool;
 
     bool _finishConfirm;
+    bool _isClosing = false;
 
 	void Start(){
 
@@ -210,6 +211,11 @@ public class OilMiniGame : MonoBehaviour
 
     protected virtual void Close()
     {
+        if (_isClosing)
+        {
+            return;
+        }
+        _isClosing = true;
         AudioManager.Instance.PlaySoundEffect(GameData.Instance.projectPrivateSymbol + "/UI/pop_up_close", 1);
         // Callback runs after Destroy, which only takes effect at the end of the frame, so the
         // handler still runs.

@@ -10,7 +10,7 @@ using UnityEngine.Events;
 public class PlasterFold : MonoBehaviour, IPointerDownHandler, IPointerUpHandler {
 
 	/// <summary>
-	/// The flag is static, so once set it stays on for every PlasterFold until the domain reloads.
+	/// The flag is static and shared by both plasters; each newly opened pop-up clears it in Start.
 	/// </summary>
 	public static void SetCancheck(){
 		_iscancheck = true;
@@ -27,6 +27,7 @@ public class PlasterFold : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 
 
 	void Start(){
+		_iscancheck = false;
 		StartCoroutine (showFingerTip());
 	}
 	

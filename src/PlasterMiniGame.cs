@@ -21,6 +21,7 @@ public class PlasterMiniGame : MonoBehaviour
 	private int _finishnum = 0;
 	private Transform _hand;
 	private bool _finishConfirm = false;
+	private bool _isClosing = false;
 		
 	public static GameObject ShowMiniGame()
 	{
@@ -152,6 +153,11 @@ public class PlasterMiniGame : MonoBehaviour
 	/// </summary>
 	protected virtual void Close()
 	{
+		if (_isClosing)
+		{
+			return;
+		}
+		_isClosing = true;
 		AudioManager.Instance.PlaySoundEffect(GameData.Instance.projectPrivateSymbol + "/UI/pop_up_close");
 		PopUp.DOScale(Vector3.zero,0.3f).SetEase(Ease.OutBack).SetDelay(0.2f).OnComplete(()=>{
 			Mask.DOFade(0f,0.3f).OnComplete(()=>{

@@ -29,6 +29,7 @@ public class PopCommManager : PopUpUIManager
 
 		_isShowing = true;
 		s_showType = type;
+		_callBack = null;
 		Show(GameData.Instance.projectPrivateSymbol + "/PopupComm");
 	}
 

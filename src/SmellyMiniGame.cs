@@ -34,6 +34,7 @@ public class SmellyMiniGame : MonoBehaviour
 	private bool _isplaying;
 	public Transform _smOut;
     private bool _finishConfirm;
+    private bool _isClosing = false;
 
     public static GameObject ShowMiniGame()
     {
@@ -133,6 +134,11 @@ public class SmellyMiniGame : MonoBehaviour
 	/// </summary>
 	protected virtual void Close()
 	{
+		if (_isClosing)
+		{
+			return;
+		}
+		_isClosing = true;
         AudioManager.Instance.PlaySoundEffect(GameData.Instance.projectPrivateSymbol + "/UI/pop_up_close");
         //执行结束动画
         //缩小游戏框

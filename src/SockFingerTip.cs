@@ -38,6 +38,7 @@ public class SockFingerTip : MonoBehaviour
 		}
 	}
 	public void destoryFingerTip() {
+		_isshowfingerTip = false;
 		if (m_fingerTips != null)
 		{
 			Destroy(m_fingerTips.gameObject);

@@ -37,6 +37,7 @@ public class SockMiniGame : MonoBehaviour
 	private Transform _FlyPanel;
 
     private bool _finishConfirm;
+    private bool _isClosing = false;
 
     /// <summary>
     /// isCanTouch blocks taps while a pair or a mismatch is animating; isshouldTip runs the hint
@@ -217,6 +218,11 @@ public class SockMiniGame : MonoBehaviour
 	/// </summary>
 	protected virtual void Close()
 	{
+		if (_isClosing)
+		{
+			return;
+		}
+		_isClosing = true;
         AudioManager.Instance.PlaySoundEffect(GameData.Instance.projectPrivateSymbol + "/UI/pop_up_close");
         //执行结束动画
         //缩小游戏框

@@ -180,6 +180,14 @@ public class StoreTests : GameTest
         Assert.Null(Open<StoreManager>());
         Run(1.5f);
         Assert.Null(Open<LoadingMask>());
+        // A mask shown again while the last one waits to go: each goes on its own.
+        LoadingMask.Show();
+        LoadingMask.Remove(1f);
+        LoadingMask.Show();
+        Run(1.1f);
+        LoadingMask.Remove();
+        Run(0.1f);
+        Assert.Null(Open<LoadingMask>());
         AssertNoErrors();
 
         Restart();
@@ -432,6 +440,11 @@ public class PopupTests : GameTest
         Run(1f);
         Assert.Equal(1, confirmed);
         Assert.Null(Open<PopCommManager>());
+        PopCommManager.Show(3);
+        Run(1f);
+        Pointer.Tap(Live<PopCommManager>("PopUp/Confirm"));
+        Run(1f);
+        Assert.Equal(1, confirmed);
 
         GameObject levelPop = Tree("LevelPop", "PopUp/img");
         levelPop.AddComponent<LevelPopManager>()._levelImg = At(levelPop, "PopUp/img").GetComponent<Image>();

@@ -151,6 +151,22 @@ public class Level5Tests : GameTest
         AssertSaved(5);
     }
 
+    /// <summary>The face pack fades and calls back also in a screen with no progress bar.</summary>
+    [Fact]
+    public void FacePackFadesAndCallsBackWithoutABar()
+    {
+        GameObject pack = new GameObject("facepack");
+        FacePackHide hide = pack.AddComponent<FacePackHide>();
+        SpriteRenderer spr = Scenes.Child(pack, "pack").AddComponent<SpriteRenderer>();
+        spr.color = Color.white;
+        int called = 0;
+        Run(0.1f);
+        hide.startHideFacepack(() => called++);
+        Run(11f);
+        Assert.True(called == 1 && spr.color.a < 0.01f && !hide.enabled);
+        AssertNoErrors();
+    }
+
     /// <summary>Closing the oil game early leaves the bowl empty and the phone silent, and lunch
     /// can be made again.</summary>
     [Fact]

@@ -167,6 +167,15 @@ public class MiniGames3Tests : GameTest
         MiniGames3.PlayCotton(game);
         Assert.Equal(new[] { true }, results);
         Assert.True(game == null);
+        // Closed by two fingers pressing at once, it reports once.
+        game = CottonMiniGame.ShowMiniGame().GetComponent<CottonMiniGame>();
+        game._CallBack = results.Add;
+        Run(0.6f);
+        UIButtonDown close = game.transform.Find("PopUp/Close").GetComponent<UIButtonDown>();
+        close.OnPointerDown(null);
+        close.OnPointerDown(null);
+        Run(1f);
+        Assert.Equal(new[] { true, false }, results);
         AssertNoErrors();
     }
 
@@ -182,6 +191,13 @@ public class MiniGames3Tests : GameTest
         Assert.Equal(new[] { true }, results);
         Assert.All(backs, b => Assert.Equal(1f, b.localScale.x, 3));
         Assert.True(game == null);
+        // Opened again, a plaster does not fold before its cover is peeled.
+        game = PlasterMiniGame.ShowMiniGame().GetComponent<PlasterMiniGame>();
+        Run(0.6f);
+        Transform plaster = game.transform.Find("PopUp/maskModel/Panel/Plasters/plaster_l");
+        MiniGames3.Swipe(plaster, 1);
+        Run(1.5f);
+        Assert.Equal(1f, plaster.localScale.x, 3);
         AssertNoErrors();
     }
 
