@@ -61,6 +61,8 @@ public class PopCommManager : PopUpUIManager
 
 	protected override void Confrim()
 	{
+		if (!_isShowing)
+			return;
 		base.Confrim();
 		if (_callBack != null)
 			_callBack();

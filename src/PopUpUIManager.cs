@@ -84,6 +84,11 @@ public class PopUpUIManager : UIManager
 
 	protected virtual void Close()
 	{
+		if (this._isClosing)
+		{
+			return;
+		}
+		this._isClosing = true;
 		AudioManager.Instance.PlaySoundEffect(GameData.Instance.projectPrivateSymbol + "/UI/pop_up_close", 1f, 0f, true);
 		// The panel waits 0.2 s and shrinks over 0.3 s, then the mask fades out over 0.3 s. That
 		// is about 0.8 s in all before the object is destroyed and the callback runs.
@@ -109,6 +114,8 @@ public class PopUpUIManager : UIManager
 	protected Transform PopUp;
 
 	protected Image Mask;
+
+	private bool _isClosing;
 
 	private static Action _callBack;
 }

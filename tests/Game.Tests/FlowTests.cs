@@ -445,6 +445,14 @@ public class PopupTests : GameTest
         Pointer.Tap(Live<PopCommManager>("PopUp/Confirm"));
         Run(1f);
         Assert.Equal(1, confirmed);
+        // Two fingers on Confirm at once run the action once.
+        PopCommManager.Show(2, () => confirmed++);
+        Run(1f);
+        UIButtonDown ok = Live<PopCommManager>("PopUp/Confirm").GetComponent<UIButtonDown>();
+        ok.OnPointerDown(null);
+        ok.OnPointerDown(null);
+        Run(1f);
+        Assert.Equal(2, confirmed);
 
         GameObject levelPop = Tree("LevelPop", "PopUp/img");
         levelPop.AddComponent<LevelPopManager>()._levelImg = At(levelPop, "PopUp/img").GetComponent<Image>();
