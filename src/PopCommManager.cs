@@ -61,7 +61,7 @@ public class PopCommManager : PopUpUIManager
 
 	protected override void Confrim()
 	{
-		if (!_isShowing)
+		if (_isClosing)
 			return;
 		base.Confrim();
 		if (_callBack != null)

@@ -115,7 +115,7 @@ public class PopUpUIManager : UIManager
 
 	protected Image Mask;
 
-	private bool _isClosing;
+	protected bool _isClosing;
 
 	private static Action _callBack;
 }

@@ -35,7 +35,7 @@ public class ProgressBar : MonoBehaviour {
 			UnityEngine.Object progressBar = ResourcesLoader.loadResources(GameData.Instance.projectPrivateSymbol + "/ProgressBar");
 			
 			GameObject newBar = Instantiate(progressBar) as GameObject;
-			Transform progressPath = GameObject.Find("/progressPath").transform;
+			Transform progressPath = path.transform;
 			if(progressPath != null)
 			{
 				newBar.transform.parent = progressPath;
