@@ -26,10 +26,10 @@ public class CottonMiniGame : MonoBehaviour
 
 	public static GameObject ShowMiniGame()
 	{
-		UnityEngine.Object original = ResourcesLoader.loadResources(GameData.Instance.projectPrivateSymbol + "/prefab/CottonMiniGame");
-		GameObject gameObject = UnityEngine.Object.Instantiate(original) as GameObject;
-		gameObject.transform.GetComponent<Canvas>().worldCamera = Camera.main;
-		return gameObject;
+		UnityEngine.Object prefab = ResourcesLoader.loadResources(GameData.Instance.projectPrivateSymbol + "/prefab/CottonMiniGame");
+		GameObject miniGame = UnityEngine.Object.Instantiate(prefab) as GameObject;
+		miniGame.transform.GetComponent<Canvas>().worldCamera = Camera.main;
+		return miniGame;
 	}
 
 	/// <summary>
@@ -41,7 +41,7 @@ public class CottonMiniGame : MonoBehaviour
 		CloseBtn = base.transform.Find("PopUp/Close");
 		Mask = base.transform.Find("Mask").GetComponent<Image>();
 		PopUp = base.transform.Find("PopUp");
-		if ((bool)PopUp)
+		if (PopUp)
 		{
 			PopUp.localScale = Vector3.zero;
 		}
@@ -50,7 +50,7 @@ public class CottonMiniGame : MonoBehaviour
 		Mask.color = color;
 		AudioManager.Instance.PlaySoundEffect(GameData.Instance.projectPrivateSymbol + "/UI/pop_up_open");
 		Mask.DOFade(0.6f, 0.25f);
-		if ((bool)PopUp)
+		if (PopUp)
 		{
 			// The 0.2 s delay lets the mask fade (0.25 s) mostly finish before the panel pops in.
 			PopUp.DOScale(Vector3.one, 0.3f).SetEase(Ease.OutBack).SetDelay(0.2f);
@@ -71,25 +71,25 @@ public class CottonMiniGame : MonoBehaviour
 	{
 		_frontMask = base.transform.Find("frontMask");
 		_Panel = base.transform.Find("PopUp/maskModel/Panel");
-		AlphaImgChangeTool componentInChildren = this.GetComponentInChildren<AlphaImgChangeTool>();
-		componentInChildren.transform.localScale = Vector3.one;
+		AlphaImgChangeTool cottonTool = this.GetComponentInChildren<AlphaImgChangeTool>();
+		cottonTool.transform.localScale = Vector3.one;
 		// Slides the tool's parent to x = 0 only after the panel has opened (0.2 s delay + 0.3 s
 		// scale = 0.5 s).
-		componentInChildren.transform.parent.DOLocalMoveX(0f, 0.6f).SetDelay(0.5f);
+		cottonTool.transform.parent.DOLocalMoveX(0f, 0.6f).SetDelay(0.5f);
 	}
 
 	protected void showToolParticles(Vector3 pos)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(GameData.Instance.projectPrivateSymbol + "/1toolstarUI"));
-		gameObject.transform.SetParent(GameObject.Find("/Canvas").transform, false);
-		gameObject.transform.position = pos;
+		GameObject particles = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(GameData.Instance.projectPrivateSymbol + "/1toolstarUI"));
+		particles.transform.SetParent(GameObject.Find("/Canvas").transform, false);
+		particles.transform.position = pos;
 		AudioManager.Instance.PlaySoundEffect(GameData.Instance.projectPrivateSymbol + "/UI/shiny");
 	}
 
 	public void onCottonFinish()
 	{
-		AlphaImgChangeTool componentInChildren = this.GetComponentInChildren<AlphaImgChangeTool>();
-		componentInChildren.transform.DOScale(Vector3.zero, 0.5f).SetEase(Ease.InBack).SetDelay(0.5f);
+		AlphaImgChangeTool cottonTool = this.GetComponentInChildren<AlphaImgChangeTool>();
+		cottonTool.transform.DOScale(Vector3.zero, 0.5f).SetEase(Ease.InBack).SetDelay(0.5f);
 		showToolParticles(Vector3.zero);
 		_finishConfirm = true;
 		// frontMask is switched on to block further input while the finish sequence plays.

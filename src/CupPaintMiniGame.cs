@@ -26,10 +26,10 @@ public class CupPaintMiniGame : MonoBehaviour
 
 	public static GameObject ShowMiniGame()
 	{
-		UnityEngine.Object original = ResourcesLoader.loadResources(GameData.Instance.projectPrivateSymbol + "/prefab/CupPaintMiniGame");
-		GameObject gameObject = UnityEngine.Object.Instantiate(original) as GameObject;
-		gameObject.transform.GetComponent<Canvas>().worldCamera = Camera.main;
-		return gameObject;
+		UnityEngine.Object prefab = ResourcesLoader.loadResources(GameData.Instance.projectPrivateSymbol + "/prefab/CupPaintMiniGame");
+		GameObject miniGame = UnityEngine.Object.Instantiate(prefab) as GameObject;
+		miniGame.transform.GetComponent<Canvas>().worldCamera = Camera.main;
+		return miniGame;
 	}
 
 	protected void Awake()
@@ -37,7 +37,7 @@ public class CupPaintMiniGame : MonoBehaviour
 		CloseBtn = base.transform.Find("PopUp/Close");
 		Mask = base.transform.Find("Mask").GetComponent<Image>();
 		PopUp = base.transform.Find("PopUp");
-		if ((bool)PopUp)
+		if (PopUp)
 		{
 			PopUp.localScale = Vector3.zero;
 		}
@@ -46,7 +46,7 @@ public class CupPaintMiniGame : MonoBehaviour
 		Mask.color = color;
 		AudioManager.Instance.PlaySoundEffect(GameData.Instance.projectPrivateSymbol + "/UI/pop_up_open");
 		Mask.DOFade(0.6f, 0.25f);
-		if ((bool)PopUp)
+		if (PopUp)
 		{
 			PopUp.DOScale(Vector3.one, 0.3f).SetEase(Ease.OutBack).SetDelay(0.2f);
 		}
@@ -103,9 +103,9 @@ public class CupPaintMiniGame : MonoBehaviour
 
 	protected void showToolParticles(Vector3 pos)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(GameData.Instance.projectPrivateSymbol + "/1toolstarUI"));
-		gameObject.transform.SetParent(GameObject.Find("/Canvas").transform, false);
-		gameObject.transform.position = pos;
+		GameObject particles = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(GameData.Instance.projectPrivateSymbol + "/1toolstarUI"));
+		particles.transform.SetParent(GameObject.Find("/Canvas").transform, false);
+		particles.transform.position = pos;
 		AudioManager.Instance.PlaySoundEffect(GameData.Instance.projectPrivateSymbol + "/UI/shiny");
 	}
 
