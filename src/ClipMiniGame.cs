@@ -86,7 +86,7 @@ public class ClipMiniGame : MonoBehaviour
 	
 	protected void showToolParticles(Vector3 pos)
 	{
-		GameObject go = (GameObject)Instantiate(Resources.Load<GameObject>(GameData.Instance.projectPrivateSymbol + "/1toolstarUI"));
+		GameObject go = Instantiate(Resources.Load<GameObject>(GameData.Instance.projectPrivateSymbol + "/1toolstarUI"));
 		go.transform.SetParent(GameObject.Find("/Canvas").transform,false);
 		go.transform.position = pos;
 		

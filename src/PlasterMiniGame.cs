@@ -80,7 +80,7 @@ public class PlasterMiniGame : MonoBehaviour
 
 	protected void showToolParticles(Vector3 pos)
 	{
-		GameObject go = (GameObject)Instantiate(Resources.Load<GameObject>(GameData.Instance.projectPrivateSymbol+"/1toolstarUI"));
+		GameObject go = Instantiate(Resources.Load<GameObject>(GameData.Instance.projectPrivateSymbol+"/1toolstarUI"));
 		go.transform.SetParent(GameObject.Find("/Canvas").transform,false);
 		go.transform.position = pos;
 		
