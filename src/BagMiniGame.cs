@@ -25,9 +25,9 @@ public class BagMiniGame : MonoBehaviour {
     public static GameObject ShowMiniGame()
     {
         Object prefab = ResourcesLoader.loadResources(GameData.Instance.projectPrivateSymbol + "/prefab/BagMiniGame");
-        GameObject obj = Instantiate(prefab) as GameObject;
-        obj.transform.GetComponent<Canvas>().worldCamera = Camera.main;
-        return obj;
+        GameObject miniGame = Instantiate(prefab) as GameObject;
+        miniGame.transform.GetComponent<Canvas>().worldCamera = Camera.main;
+        return miniGame;
     }
 
     /// <summary>

@@ -35,9 +35,9 @@ public class EarringMiniGame : MonoBehaviour
     public static GameObject ShowMiniGame()
     {
         Object prefab = ResourcesLoader.loadResources(GameData.Instance.projectPrivateSymbol + "/prefab/EarringMiniGame");
-        GameObject obj = Instantiate(prefab) as GameObject;
-        obj.transform.GetComponent<Canvas>().worldCamera = Camera.main;
-        return obj;
+        GameObject miniGame = Instantiate(prefab) as GameObject;
+        miniGame.transform.GetComponent<Canvas>().worldCamera = Camera.main;
+        return miniGame;
     }
 
     protected void Awake()

@@ -30,8 +30,8 @@ public class OilMiniGame : MonoBehaviour
 	public static GameObject ShowMiniGame()
     {
 
-        Object obj = ResourcesLoader.loadResources(GameData.Instance.projectPrivateSymbol + "/prefab/OilMiniGame");
-        GameObject go = Instantiate(obj) as GameObject;
+        Object prefab = ResourcesLoader.loadResources(GameData.Instance.projectPrivateSymbol + "/prefab/OilMiniGame");
+        GameObject go = Instantiate(prefab) as GameObject;
 
         go.transform.GetComponent<Canvas>().worldCamera = Camera.main;
         return go;
@@ -179,8 +179,8 @@ public class OilMiniGame : MonoBehaviour
 		{
 			m_fingerTips = FingerTips.Create(_candletool.transform);
 			Vector3 startPos = _candletool.transform.position + new Vector3(0.4f, -0.4f, 0);
-			Vector3 offset = _candletool.transform.position + new Vector3(-1.4f, 1f, 0);
-			m_fingerTips.showTips(startPos, offset, 1f);
+			Vector3 endPos = _candletool.transform.position + new Vector3(-1.4f, 1f, 0);
+			m_fingerTips.showTips(startPos, endPos, 1f);
 		}
 	}
 
