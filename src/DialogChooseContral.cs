@@ -18,14 +18,14 @@ public class DialogChooseContral : MonoBehaviour {
     public static DialogChooseContral ShowDialogChoose()
     {
 
-        GameObject obj = Instantiate(ResourcesLoader.loadResources(GameData.Instance.projectPrivateSymbol + "/DialogChoose")) as GameObject;
+        GameObject dialog = Instantiate(ResourcesLoader.loadResources(GameData.Instance.projectPrivateSymbol + "/DialogChoose")) as GameObject;
         Transform t_panel = GameObject.Find("/Canvas").transform;
         if (t_panel != null)
         {
-            obj.transform.SetParent(t_panel);
-            obj.transform.localPosition = Vector3.zero;
-            obj.transform.localScale = Vector3.one;
-            return obj.GetComponent<DialogChooseContral>();
+            dialog.transform.SetParent(t_panel);
+            dialog.transform.localPosition = Vector3.zero;
+            dialog.transform.localScale = Vector3.one;
+            return dialog.GetComponent<DialogChooseContral>();
         }
         else
         {
@@ -74,10 +74,10 @@ public class DialogChooseContral : MonoBehaviour {
         _wordMidY = minY + ((maxY - minY) / 2);
     }
 
-    void onChooseTouch(GameObject obj)
+    void onChooseTouch(GameObject button)
     {
 
-        if (obj.name.StartsWith("1"))
+        if (button.name.StartsWith("1"))
         {
             _chooseone = true;
         }

@@ -113,42 +113,42 @@ public class SockMiniGame : MonoBehaviour
 		particeObj.transform.position = pos;
 		AudioManager.Instance.PlaySoundEffect(GameData.Instance.projectPrivateSymbol + "/UI/shiny");
 	}
-	private void onSockTouch(GameObject obj) {
+	private void onSockTouch(GameObject sock) {
 		if(isCanTouch) {
 			isCanTouch = false;
             // First tap: select and enlarge the sock, and keep taps open for the second one.
             if (_FirstTouchObj == null) {
-				_FirstTouchObj = obj;
-				obj.transform.DOScale(new Vector3(1.4f, 1.4f, 1.4f), 0.3f).SetEase(Ease.InBack);
+				_FirstTouchObj = sock;
+				sock.transform.DOScale(new Vector3(1.4f, 1.4f, 1.4f), 0.3f).SetEase(Ease.InBack);
 				isCanTouch = true;
 				// Tutorial step: after the hinted left sock is chosen, the hint moves to its pair.
-				if (isshouldTip && _1_sockl.name == obj.name)
+				if (isshouldTip && _1_sockl.name == sock.name)
 				{
 					_1_sockl.destoryFingerTip();
 					_1_sockr.showfingertips();
 				}
                 _FirstTouchObj.GetComponent<SockLight>().ShowLight();
-			} else if(obj.name.StartsWith(_FirstTouchObj.name[0] + string.Empty) && _FirstTouchObj != obj) {
+			} else if(sock.name.StartsWith(_FirstTouchObj.name[0] + string.Empty) && _FirstTouchObj != sock) {
 				// isCanTouch stays false here and is only set back after the frame bounce
 				// finishes.
-				obj.transform.DOScale(new Vector3(1.4f, 1.4f, 1.4f), 0.3f).SetEase(Ease.InBack).OnComplete(()=> {
-					sockMove(obj);
+				sock.transform.DOScale(new Vector3(1.4f, 1.4f, 1.4f), 0.3f).SetEase(Ease.InBack).OnComplete(()=> {
+					sockMove(sock);
 				});
-				if (isshouldTip && _1_sockr.name == obj.name &&_1_sockl.name == _FirstTouchObj.name)
+				if (isshouldTip && _1_sockr.name == sock.name &&_1_sockl.name == _FirstTouchObj.name)
 				{
 					_1_sockr.destoryFingerTip();
 					_1_sockl.enabled = false;
 					_1_sockr.enabled = false;
 				}
 
-				obj.GetComponent<SockLight>().ShowLight();
+				sock.GetComponent<SockLight>().ShowLight();
 
             } else {
-				obj.transform.DOScale(new Vector3(1.4f, 1.4f, 1.4f), 0.3f).SetEase(Ease.InBack).OnComplete(()=> {
+				sock.transform.DOScale(new Vector3(1.4f, 1.4f, 1.4f), 0.3f).SetEase(Ease.InBack).OnComplete(()=> {
 					// On a miss both socks shrink back and the selection clears only after the
 					// grow tween, so taps stay locked until then.
 					_FirstTouchObj.transform.DOScale(Vector3.one, 0.3f).SetEase(Ease.OutBack);
-					obj.transform.DOScale(Vector3.one, 0.3f).SetEase(Ease.OutBack);
+					sock.transform.DOScale(Vector3.one, 0.3f).SetEase(Ease.OutBack);
 					_FirstTouchObj = null;
 					isCanTouch = true;
 				});
@@ -163,16 +163,16 @@ public class SockMiniGame : MonoBehaviour
 			}
 		}
 	}
-	private void sockMove(GameObject obj) {
+	private void sockMove(GameObject sock) {
 		// Moving both into flyPanel lets them fly over the other socks toward the frame.
 		_FirstTouchObj.transform.SetParent(_FlyPanel);
-		obj.transform.SetParent(_FlyPanel);
+		sock.transform.SetParent(_FlyPanel);
 		_FirstTouchObj.transform.DOMove(_Frame.position, 0.5f).OnComplete(frameJump);
 		// Shrinking to zero is what marks a sock as used; checkFinish tests localScale.x.
 		_FirstTouchObj.transform.DOScale(Vector3.zero, 0.2f).SetDelay(0.3f);
 
-		obj.transform.DOMove(_Frame.position, 0.5f);
-		obj.transform.DOScale(Vector3.zero, 0.2f).SetDelay(0.3f);
+		sock.transform.DOMove(_Frame.position, 0.5f);
+		sock.transform.DOScale(Vector3.zero, 0.2f).SetDelay(0.3f);
 
 		// Cleared at once, but taps stay locked until frameJump ends.
 		_FirstTouchObj = null;
