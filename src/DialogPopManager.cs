@@ -70,9 +70,9 @@ public class DialogPopManager : UIManager
         _ret.initListData(csvPath, endcb, playcb,stopcb);
         return _ret;
     }
-    public void setOrderInLayer(int unm)
+    public void setOrderInLayer(int order)
     {
-        transform.GetComponent<Canvas>().sortingOrder = unm;
+        transform.GetComponent<Canvas>().sortingOrder = order;
     }
     public void setNextBtnEnable(bool enable)
     {
@@ -119,7 +119,6 @@ public class DialogPopManager : UIManager
         base.Awake();
         // The bubble starts at zero scale and grows in showDialog.
         _pushOut = _transform.Find("pushOut");
-        Vector3 tmpv3 = _pushOut.localPosition;
         _pushOut.localScale = new Vector3(0f,0f,1f);
         _textBg = _pushOut.Find("TextBg");
         _arrowPath = _textBg.Find("arrowPath");
@@ -197,7 +196,7 @@ public class DialogPopManager : UIManager
             }
             else
             {
-                _delayTime =(float)( talkData.time*1.0f+ 0.5f);
+                _delayTime = talkData.time + 0.5f;
             }
 
             RectTransform _rectTmp = _pushOut.GetComponent<RectTransform>();

@@ -9,7 +9,7 @@ public class FacePackHide : MonoBehaviour {
 	bool _isstartHide = false;
 	int _allfinish = 600;
 	ProgressBar _proBar;
-	int _num = 0;
+	int _frameCount = 0;
 	System.Action _callback;
 	Color _color;
 	// Use this for initialization
@@ -32,13 +32,13 @@ public class FacePackHide : MonoBehaviour {
 		if (_isstartHide) {
 			// The count is per frame, not per second, so the fade takes 600 frames: about 10
 			// seconds at 60 fps, longer at lower frame rates.
-			_num ++;
-			if(_num >= _allfinish){
+			_frameCount ++;
+			if(_frameCount >= _allfinish){
 				if(_callback !=null){
 					_callback();
 				}
 				_isstartHide = false;
-				_num = 0;
+				_frameCount = 0;
 				if(_proBar != null) _proBar.SetPersent (100);
 				_childSpr.sprite = null;
 				if(_proBar != null) _proBar.hideProgress (0.3f);
@@ -46,12 +46,12 @@ public class FacePackHide : MonoBehaviour {
 				this.enabled = false;
 			}else{
 				if(_proBar != null) _proBar.SetPersent (0);
-				// Alpha falls linearly with the count: at _num 300 it is 1 - 300/600 = 0.5.
-				_color.a = 1-_num/600f;
+				// Alpha falls linearly with the count: at _frameCount 300 it is 1 - 300/600 = 0.5.
+				_color.a = 1-_frameCount/600f;
 				_childSpr.color = _color;
 				// Integer division maps 0..599 to 0..99 percent, so the bar reads 100 only in the
 				// finish branch.
-				if(_proBar != null) _proBar.SetPersent (_num/6);
+				if(_proBar != null) _proBar.SetPersent (_frameCount/6);
 			}
 		}
 	}
