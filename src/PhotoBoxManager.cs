@@ -118,14 +118,14 @@ public class PhotoBoxManager : PopUpUIManager
 	/// </summary>
 	private void setHideCamera(bool hide_)
 	{
-		Camera component = GameObject.Find("/Main Camera").GetComponent<Camera>();
+		Camera mainCamera = GameObject.Find("/Main Camera").GetComponent<Camera>();
 		if (hide_)
 		{
-			component.cullingMask = -33;
+			mainCamera.cullingMask = -33;
 		}
 		else
 		{
-			component.cullingMask = -1;
+			mainCamera.cullingMask = -1;
 		}
 	}
 
@@ -165,14 +165,14 @@ public class PhotoBoxManager : PopUpUIManager
 		if (scaleY > scaleX)
 		{
 			_photo.transform.localScale = new Vector3(scaleX, scaleX, scaleX);
-			float num = scaleX * _rect.height / 639f;
-			_Background.transform.localScale = new Vector3(1f, num, 1f);
+			float backgroundScaleY = scaleX * _rect.height / 639f;
+			_Background.transform.localScale = new Vector3(1f, backgroundScaleY, 1f);
 		}
 		else
 		{
 			_photo.transform.localScale = new Vector3(scaleY, scaleY, scaleY);
-			float num2 = scaleY * _rect.width / 492f;
-			_Background.transform.localScale = new Vector3(num2, 1f, 1f);
+			float backgroundScaleX = scaleY * _rect.width / 492f;
+			_Background.transform.localScale = new Vector3(backgroundScaleX, 1f, 1f);
 		}
 		if (_afterCallBack != null)
 		{
@@ -245,9 +245,9 @@ public class PhotoBoxManager : PopUpUIManager
 	/// </summary>
 	private void Save()
 	{
-		PluginManager.Instance.OnPermissionAction = delegate(bool value, string str)
+		PluginManager.Instance.OnPermissionAction = delegate(bool granted, string requestCode)
 		{
-			if (value)
+			if (granted)
 			{
 				PluginManager.Instance.sharePlugin.SaveImage("Pretty Little Liar", _photoBytes, _photoBytes.Length);
 			}
@@ -280,13 +280,13 @@ public class PhotoBoxManager : PopUpUIManager
 		{
 			if (Application.platform == RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.WindowsEditor)
 			{
-				string text = Application.dataPath.Substring(0, Application.dataPath.Length - 6) + "/screenshot.png";
-				File.WriteAllBytes(text, _photoBytes);
-				return text;
+				string editorPath = Application.dataPath.Substring(0, Application.dataPath.Length - 6) + "/screenshot.png";
+				File.WriteAllBytes(editorPath, _photoBytes);
+				return editorPath;
 			}
-			string text2 = Application.persistentDataPath + "/screenshot.png";
-			File.WriteAllBytes(text2, _photoBytes);
-			return text2;
+			string devicePath = Application.persistentDataPath + "/screenshot.png";
+			File.WriteAllBytes(devicePath, _photoBytes);
+			return devicePath;
 		}
 		return null;
 	}

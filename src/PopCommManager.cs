@@ -50,10 +50,10 @@ public class PopCommManager : PopUpUIManager
 		_background = _transform.Find("PopUp/Text");
 		// Type 2, for example, loads the sprite path ending in /Popup/text2. The image fades in
 		// once the sprite arrives.
-		string s = string.Format(GameData.Instance.projectPrivateSymbol + "/Popup/text{0}",s_showType);
-		ResourcesLoader.Instance.loadStreamingAssets<Sprite>(s, delegate(UnityEngine.Object obj)
+		string spritePath = string.Format(GameData.Instance.projectPrivateSymbol + "/Popup/text{0}",s_showType);
+		ResourcesLoader.Instance.loadStreamingAssets<Sprite>(spritePath, delegate(UnityEngine.Object asset)
 		{
-			_background.GetComponent<Image>().sprite = obj as Sprite;
+			_background.GetComponent<Image>().sprite = asset as Sprite;
 			_background.GetComponent<Image>().DOFade(1f, 0.32f);
 		});
 

@@ -21,9 +21,9 @@ public class PopUpUIManager : UIManager
 	/// </summary>
 	protected static void Show(string resName, Action cb = null)
 	{
-		UnityEngine.Object original = ResourcesLoader.loadResources(resName);
-		GameObject gameObject = UnityEngine.Object.Instantiate(original) as GameObject;
-		gameObject.transform.GetComponent<Canvas>().worldCamera = Camera.main;
+		UnityEngine.Object prefab = ResourcesLoader.loadResources(resName);
+		GameObject popup = UnityEngine.Object.Instantiate(prefab) as GameObject;
+		popup.transform.GetComponent<Canvas>().worldCamera = Camera.main;
 		PopUpUIManager._callBack = cb;
 	}
 

@@ -39,14 +39,14 @@ public class RateUsManager : PopUpUIManager
 		_cancelClickTime++;
 		if (_cancelClickTime == 1)
 		{
-			ResourcesLoader.Instance.loadStreamingAssets<Sprite>(GameData.Instance.projectPrivateSymbol + "/RateUs/btn_notnow", delegate(UnityEngine.Object obj)
+			ResourcesLoader.Instance.loadStreamingAssets<Sprite>(GameData.Instance.projectPrivateSymbol + "/RateUs/btn_notnow", delegate(UnityEngine.Object asset)
 			{
-				_Cancel.GetComponent<Image>().sprite = obj as Sprite;
+				_Cancel.GetComponent<Image>().sprite = asset as Sprite;
 			});
 
-			ResourcesLoader.Instance.loadStreamingAssets<Sprite>(GameData.Instance.projectPrivateSymbol + "/RateUs/text2", delegate(UnityEngine.Object obj)
+			ResourcesLoader.Instance.loadStreamingAssets<Sprite>(GameData.Instance.projectPrivateSymbol + "/RateUs/text2", delegate(UnityEngine.Object asset)
 			{
-				_text.GetComponent<Image>().sprite = obj as Sprite;
+				_text.GetComponent<Image>().sprite = asset as Sprite;
 			});
 		}
 		if (_cancelClickTime == 2)
