@@ -26,7 +26,7 @@ public class MySceneManager : MonoBehaviour
             {
                 GameObject go = new GameObject("[MySceneManager]");
 
-                return go.AddComponent<MySceneManager>() as MySceneManager;
+                return go.AddComponent<MySceneManager>();
             }
 
             return m_instance;
@@ -71,7 +71,7 @@ public class MySceneManager : MonoBehaviour
         yield return new WaitForSeconds(0.3f);
         // If the ad is shown, the cover stays until the interstitial-removed callback; otherwise
         // it is removed at once.
-        if (PluginManager.Instance.adsPlugin.ShowAd(2722))
+        if (PluginManager.Instance.adsPlugin.ShowAd((int)AdType.AdTypeInterstitialAds))
         {
             PluginManager.Instance.OnAdsWillRemoveHandler += OnAdsWillRemoveHandler;
         }

@@ -56,16 +56,16 @@ public class PopUpUIManager : UIManager
 
 	protected override void addListener()
 	{
-		this.onButtonClick(this.ConfirmBtn, new Action(this.Confrim), string.Empty, true);
-		this.onButtonClick(this.CancelBtn, new Action(this.Cancel), string.Empty, true);
-		this.onButtonClick(this.CloseBtn, new Action(this.Close), string.Empty, true);
+		this.onButtonClick(this.ConfirmBtn, this.Confrim, string.Empty, true);
+		this.onButtonClick(this.CancelBtn, this.Cancel, string.Empty, true);
+		this.onButtonClick(this.CloseBtn, this.Close, string.Empty, true);
 	}
 
 	protected override void removeListener()
 	{
-		this.removeButtonClick(this.ConfirmBtn, new Action(this.Confrim));
-		this.removeButtonClick(this.CancelBtn, new Action(this.Cancel));
-		this.removeButtonClick(this.CloseBtn, new Action(this.Close));
+		this.removeButtonClick(this.ConfirmBtn, this.Confrim);
+		this.removeButtonClick(this.CancelBtn, this.Cancel);
+		this.removeButtonClick(this.CloseBtn, this.Close);
 	}
 
 	/// <summary>
