@@ -210,10 +210,10 @@ public class Map : MonoBehaviour
 
     void scaleWholeContent(MapLevel levelInfo)
     {
-        Transform tran = GameObject.Find("Content").transform;
-        tran.DOScale(new Vector3(1.5f, 1.5f, 1.5f), 0.8f);
+        Transform content = GameObject.Find("Content").transform;
+        content.DOScale(new Vector3(1.5f, 1.5f, 1.5f), 0.8f);
 
-        tran.DOLocalMove(Vector3.zero - levelInfo.transform.localPosition, 0.8f).OnComplete(() => {
+        content.DOLocalMove(Vector3.zero - levelInfo.transform.localPosition, 0.8f).OnComplete(() => {
             gotoLevel(levelInfo.levelId);
         });
     }

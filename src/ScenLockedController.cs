@@ -19,7 +19,7 @@ public class ScenLockedController : MonoBehaviour {
 	[HideInInspector]
 	public int unlockId;
 	public System.Action removed;
-	Vector3 m_LockSc;
+	Vector3 m_lockBtnScale;
 
 	/// <summary>
 	/// Zeroing both offsets puts the rect's edges on its anchors. The button stays disabled until
@@ -31,17 +31,17 @@ public class ScenLockedController : MonoBehaviour {
 		(transform as RectTransform).offsetMax = new Vector2(0f, 0f);
 		
 		Instance = this;
-		m_LockSc = lockBtn.localScale;
+		m_lockBtnScale = lockBtn.localScale;
 
 		mask.color = new Color(0, 0, 0, 0);
 		lockBtn.localScale = Vector3.zero;
 		lockBtn.GetComponent<Button>().enabled = false;
 
 		yield return mask.DOFade(0.3f, 0.25f).WaitForCompletion();
-		yield return lockBtn.DOScale(m_LockSc, 0.5f).SetEase(Ease.OutBack).WaitForCompletion();
+		yield return lockBtn.DOScale(m_lockBtnScale, 0.5f).SetEase(Ease.OutBack).WaitForCompletion();
 
 		// Loops forever between the base scale and 10% larger, until Remove kills it.
-		m_yoyoTween = lockBtn.transform.DOScale(m_LockSc * 1.1f, 1.0f).SetLoops(-1, LoopType.Yoyo);
+		m_yoyoTween = lockBtn.transform.DOScale(m_lockBtnScale * 1.1f, 1.0f).SetLoops(-1, LoopType.Yoyo);
 
 		yield return new WaitForSeconds(0.25f);
 		ShowVideoAlert();
