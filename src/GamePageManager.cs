@@ -165,10 +165,10 @@ public abstract class GamePageManager : BasePageManager
 		{
 			for (;;)
 			{
-				int num = UnityEngine.Random.Range(0, this.sounds.Length);
-				if (this.m_soundIndex != num)
+				int soundIndex = UnityEngine.Random.Range(0, this.sounds.Length);
+				if (this.m_soundIndex != soundIndex)
 				{
-					this.m_soundIndex = num;
+					this.m_soundIndex = soundIndex;
 					break;
 				}
 			}
@@ -185,10 +185,10 @@ public abstract class GamePageManager : BasePageManager
 		this.m_randCount++;
 		for (;;)
 		{
-			int num = UnityEngine.Random.Range(0, this.sounds.Length);
-			if (this.m_soundIndex != num)
+			int soundIndex = UnityEngine.Random.Range(0, this.sounds.Length);
+			if (this.m_soundIndex != soundIndex)
 			{
-				this.m_soundIndex = num;
+				this.m_soundIndex = soundIndex;
 				break;
 			}
 		}
