@@ -104,18 +104,17 @@ public class GameData
 		// Parses the string that completeLevel writes: "1-0-1-0-0-0-" sets slots 0 and 2 to 1. The
 		// trailing empty piece is skipped and pieces past the sixth are ignored. A non-numeric
 		// piece makes int.Parse throw.
-		string[] array = completeInfoStr.Split(new char[]
+		string[] pieces = completeInfoStr.Split(new char[]
 		{
 			'-'
 		});
-		for (int j = 0; j < array.Length; j++)
+		for (int j = 0; j < pieces.Length; j++)
 		{
-			if (j < this.m_LevelsCompleteInfo.Length && array[j] != null)
+			if (j < this.m_LevelsCompleteInfo.Length && pieces[j] != null)
 			{
-				if (!array[j].Equals(string.Empty))
+				if (!pieces[j].Equals(string.Empty))
 				{
-					int num = int.Parse(array[j]);
-					this.m_LevelsCompleteInfo[j] = num;
+					this.m_LevelsCompleteInfo[j] = int.Parse(pieces[j]);
 				}
 			}
 		}
@@ -183,20 +182,20 @@ public class GameData
 		// Any positive isComplete counts as done, and the whole array is rewritten. For example,
 		// levels 1 and 3 done gives "1-0-1-0-0-0-", so stored values collapse to 0 or 1.
 		this.m_LevelsCompleteInfo[levelId - 1] = isComplete;
-		string text = string.Empty;
+		string completeInfoStr = string.Empty;
 		for (int i = 0; i < this.m_LevelsCompleteInfo.Length; i++)
 		{
 			if (this.m_LevelsCompleteInfo[i] > 0)
 			{
-				text += "1-";
+				completeInfoStr += "1-";
 			}
 			else
 			{
-				text += "0-";
+				completeInfoStr += "0-";
 			}
 		}
-		Debug.Log("construct completeInfo--------->" + text);
-		PlayerPrefs.SetString("df478g456df4g56d4sf8ghds5v14a5sd8f4ds845", text);
+		Debug.Log("construct completeInfo--------->" + completeInfoStr);
+		PlayerPrefs.SetString("df478g456df4g56d4sf8ghds5v14a5sd8f4ds845", completeInfoStr);
 		PlayerPrefs.Save();
 	}
 
