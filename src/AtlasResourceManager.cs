@@ -21,16 +21,16 @@ public class AtlasResourceManager
 	/// </summary>
 	public UnityEngine.Object[] getAtlasResource(string mType)
 	{
-		UnityEngine.Object[] array = new UnityEngine.Object[0];
+		UnityEngine.Object[] assets = new UnityEngine.Object[0];
 		if (this._objData.ContainsKey(mType))
 		{
-			array = this._objData[mType].ToArray();
+			assets = this._objData[mType].ToArray();
 		}
 		else
 		{
-			array = this.loadAtlasResource(mType);
+			assets = this.loadAtlasResource(mType);
 		}
-		return array;
+		return assets;
 	}
 
 	private UnityEngine.Object[] loadAtlasResource(string mType)
@@ -42,22 +42,21 @@ public class AtlasResourceManager
 		stringBuilder.Append("/Icon");
 		stringBuilder.Append(mType);
 		stringBuilder.Append("/Atlas");
-		UnityEngine.Object[] array = ResourcesLoader.loadAllResource(stringBuilder.ToString());
+		UnityEngine.Object[] assets = ResourcesLoader.loadAllResource(stringBuilder.ToString());
 		// An empty load still creates an empty list. Later calls then return nothing without
 		// trying to load again until the type is unloaded.
 		if (!this._objData.ContainsKey(mType))
 		{
-			List<UnityEngine.Object> list = new List<UnityEngine.Object>();
-			this._objData.Add(mType, list);
+			this._objData.Add(mType, new List<UnityEngine.Object>());
 		}
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < assets.Length; i++)
 		{
-			if (array[i] != null)
+			if (assets[i] != null)
 			{
-				this._objData[mType].Add(array[i]);
+				this._objData[mType].Add(assets[i]);
 			}
 		}
-		return array;
+		return assets;
 	}
 
 	/// <summary>
