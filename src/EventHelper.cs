@@ -17,17 +17,17 @@ public class EventHelper
 
 	public static void sendEventByScene(string _sceneName)
 	{
-		if (_sceneName.Equals("Home"))
+		if (_sceneName.Equals(MySceneManager.HomeScene))
 		{
-			EventHelper.sendScreenEvent("comb1.0_home", false);
+			EventHelper.sendScreenEvent(EventHelper.ScreenName_Home, false);
 		}
-		else if (_sceneName.Equals("StoryPage"))
+		else if (_sceneName.Equals(MySceneManager.StoryScene))
 		{
-			EventHelper.sendScreenEvent("comb1.0_story", false);
+			EventHelper.sendScreenEvent(EventHelper.ScreenName_Story, false);
 		}
-		else if (_sceneName.Equals("Map"))
+		else if (_sceneName.Equals(MySceneManager.MapScene))
 		{
-			EventHelper.sendScreenEvent("comb1.0_map", false);
+			EventHelper.sendScreenEvent(EventHelper.ScreenName_Map, false);
 		}
 		else
 		{

@@ -36,7 +36,7 @@ public class LanchPageViewController : MonoBehaviour {
         // The move to Home waits for the network check callback.
         PluginManager.Instance.AddNetworkCheckCallBack((msg) => {
             AudioManager.Instance.PlayBgMusic(bgMusic,true);
-            MySceneManager.Instance.replaceSceneNoAds("Home", false,4,true);
+            MySceneManager.Instance.replaceSceneNoAds(MySceneManager.HomeScene, false,4,true);
         });
         StartCoroutine(sendscreen());
 	}
