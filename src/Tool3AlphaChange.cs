@@ -176,7 +176,7 @@ public class Tool3AlphaChange : CollisionTriggerTool
 
     bool CheckAddFinish()
     {
-        bool flag = true;
+        bool allShown = true;
         for (int i = 0; i < colliders.Length; i++)
         {
             // Exact float equality. Alpha reaches 1 reliably only through the clamp in
@@ -188,10 +188,10 @@ public class Tool3AlphaChange : CollisionTriggerTool
             }
             else
             {
-                flag = false;
+                allShown = false;
             }
         }
-        return flag;
+        return allShown;
     }
 	void reseatCollider()
 	{
@@ -239,7 +239,7 @@ public class Tool3AlphaChange : CollisionTriggerTool
 
     bool CheckSubFinish()
     {
-        bool flag = true;
+        bool allHidden = true;
         for (int i = 0; i < colliders.Length; i++)
         {
             if (colliders[i].GetComponent<SpriteRenderer>().color.a == 0)
@@ -249,10 +249,10 @@ public class Tool3AlphaChange : CollisionTriggerTool
             }
             else
             {
-                flag = false;
+                allHidden = false;
             }
         }
-        return flag;
+        return allHidden;
     }
 
     void updateprogress()

@@ -67,16 +67,16 @@ public class Tool61DragTool : CollisionTriggerTool
 	/// </summary>
 	void checkfinish()
 	{
-		bool flag = true;
+		bool allDisabled = true;
 		for (int i = 0; i < colliders.Length; i++)
 		{
 			if (colliders[i].enabled == true)
 			{
-				flag = false;
+				allDisabled = false;
 				break;
 			}
 		}
-		if (flag)
+		if (allDisabled)
 		{
 			finishTool();
 			m_OnfinishEvent.Invoke();
