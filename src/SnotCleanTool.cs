@@ -165,9 +165,9 @@ public class SnotCleanTool : CollisionTriggerTool
             // The last character of the collider's name picks the sprite: '1' gives index 0, '2'
             // gives 1, since 49 is the code of '1'. Names must end in a digit 1-9 within the array
             // lengths.
-            string num = col.gameObject.name.Substring(col.gameObject.name.Length - 1, 1);
+            string digit = col.gameObject.name.Substring(col.gameObject.name.Length - 1, 1);
 
-            tool_default_Image.sprite = MoveingSprite[num[0] - 49];
+            tool_default_Image.sprite = MoveingSprite[digit[0] - 49];
             tool_default_Image.SetNativeSize();
             
             removeIndicators();
@@ -203,8 +203,8 @@ public class SnotCleanTool : CollisionTriggerTool
             onSpirtePlaced(m_spriteToClean);
 
             // Read before m_spriteToClean is cleared below.
-            string num = m_spriteToClean.gameObject.name.Substring(m_spriteToClean.gameObject.name.Length - 1, 1);
-            int n = num[0] - 49;
+            string digit = m_spriteToClean.gameObject.name.Substring(m_spriteToClean.gameObject.name.Length - 1, 1);
+            int spriteIndex = digit[0] - 49;
             m_spriteToClean = null;
             SetDragEnable(false);
             SetTouchEnable(false);
@@ -213,7 +213,7 @@ public class SnotCleanTool : CollisionTriggerTool
             m_cleanStep = CleanStep.SpirtePlaced;
             // onToPlate runs only once the plate has taken the sprite, so the count goes up after
             // the drop animation.
-            plate.setSpriteInPlate(PlaceSprite[n], onToPlate);
+            plate.setSpriteInPlate(PlaceSprite[spriteIndex], onToPlate);
             AudioManager.Instance.PlaySoundEffect(placeSoundPath);
             if (_proBar != null)
             {

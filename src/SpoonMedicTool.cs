@@ -77,8 +77,8 @@ public class SpoonMedicTool : CollisionTriggerTool
         _Show.DOFade(1, 0.2f);
     }
     private bool _isshow_Show = true;
-    public void SetShow_Show(bool isss = false)
+    public void SetShow_Show(bool isShow = false)
     {
-        _isshow_Show = isss;
+        _isshow_Show = isShow;
     }
 }
