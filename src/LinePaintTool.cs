@@ -47,8 +47,7 @@ public class LinePaintTool : BaseTool
         // Uses the trigger point when one is set, otherwise the drag target. Its world position is
         // turned into a screen point through Camera.main.
         Transform pos = m_drag.triggerPos!=null?m_drag.triggerPos: m_drag.dragTarget;//容器为null，容器替代品
-        Vector3 vec3 = Camera.main.WorldToScreenPoint(pos.position);
-        painterCanvas.Drawing(vec3);
+        painterCanvas.Drawing(Camera.main.WorldToScreenPoint(pos.position));
     }
 
     protected override void OnDragToolEnd(UGUIDrag drag, PointerEventData eventData)
