@@ -11,12 +11,12 @@ using DG.Tweening;
 public class ProgressBar : MonoBehaviour {
 
 
-	private float _data;
+	private float _maskWidth;
 	private Vector3 _BasePos;
 	private Vector3 _HidePos;
 	private SpriteMask _mask;
 	private Rect _baseMaskSize;
-	private float _pernum;
+	private float _widthPerPercent;
 	private bool _isShowing = false;
 	private int sortingOrder;
 	private string _sortingLayerName = "Default";
@@ -65,9 +65,9 @@ public class ProgressBar : MonoBehaviour {
 	void Start () {
 		_mask = gameObject.GetComponentInChildren<SpriteMask>();
 		_baseMaskSize = _mask.maskSize;
-		// Percent values run from 0 to 100. With a base mask width of 4, _pernum is 0.04,
+		// Percent values run from 0 to 100. With a base mask width of 4, _widthPerPercent is 0.04,
 		// SetPersent(50) sets the width to 2, and GetPersent gives back 50.
-		_pernum = _baseMaskSize.width / 100;
+		_widthPerPercent = _baseMaskSize.width / 100;
 
 		_BasePos = new Vector3(0,-1,0);
 		_HidePos = new Vector3(0,2,0);
@@ -78,8 +78,8 @@ public class ProgressBar : MonoBehaviour {
 
 	private void initdata()
 	{
-		_data = 0;
-		_mask.maskSize.width = _data;
+		_maskWidth = 0;
+		_mask.maskSize.width = _maskWidth;
 	}
 
 	/// <summary>
@@ -102,18 +102,18 @@ public class ProgressBar : MonoBehaviour {
 		initdata();
     }
 
-	public void SetPersent(float data)
+	public void SetPersent(float percent)
 	{
-		_data = data * _pernum;
+		_maskWidth = percent * _widthPerPercent;
 		if (_mask != null)
 		{
-			_mask.maskSize.width = _data;
+			_mask.maskSize.width = _maskWidth;
 		}
 	}
 
 	public float GetPersent()
 	{
-		return _data/_pernum;
+		return _maskWidth/_widthPerPercent;
 	}
 
     public void showProgress()
