@@ -223,7 +223,7 @@ public class AlphaPainterChangeTool : CollisionTriggerTool
     /// </summary>
     bool CheckAddFinish()
     {
-        bool flag = true;
+        bool isAllFinish = true;
         for (int i = 0; i < colliders.Length; i++)
         {
             if (colliders[i].GetComponent<RenderTexturePainter>().canvasAlpha == 1)
@@ -233,10 +233,10 @@ public class AlphaPainterChangeTool : CollisionTriggerTool
             }
             else
             {
-                flag = false;
+                isAllFinish = false;
             }
         }
-        return flag;
+        return isAllFinish;
     }
     void reseatCollider()
     {
@@ -277,7 +277,7 @@ public class AlphaPainterChangeTool : CollisionTriggerTool
 
     bool CheckSubFinish()
     {
-        bool flag = true;
+        bool isAllFinish = true;
         for (int i = 0; i < colliders.Length; i++)
         {
             if (colliders[i].GetComponent<RenderTexturePainter>().canvasAlpha == 0)
@@ -287,10 +287,10 @@ public class AlphaPainterChangeTool : CollisionTriggerTool
             }
             else
             {
-                flag = false;
+                isAllFinish = false;
             }
         }
-        return flag;
+        return isAllFinish;
     }
 
     /// <summary>
