@@ -163,15 +163,15 @@ public class CollisionTriggerTool : BaseTool
 
     protected Collider2D[] filterColliders(Collider2D[] hoverObjs)
     {
-        System.Collections.ArrayList list = new System.Collections.ArrayList();
+        System.Collections.ArrayList matches = new System.Collections.ArrayList();
         foreach (Collider2D col in hoverObjs)
         {
             if (inColliders(col))
             {
-                list.Add(col);  
+                matches.Add(col);  
             }
         }
-        return (Collider2D[])list.ToArray(typeof(Collider2D));
+        return (Collider2D[])matches.ToArray(typeof(Collider2D));
     }
 
 	/// <summary>
@@ -179,13 +179,13 @@ public class CollisionTriggerTool : BaseTool
 	/// updateContainer would restore it.
 	/// </summary>
 	public void removeCollider(Collider2D collider){
-        System.Collections.ArrayList list = new System.Collections.ArrayList();
+        System.Collections.ArrayList kept = new System.Collections.ArrayList();
 		foreach (Collider2D col in colliders) {
 			if (col.gameObject != collider.gameObject) {
-				list.Add (col);
+				kept.Add (col);
 			}
 		}
-        colliders = (Collider2D[])list.ToArray(typeof(Collider2D));
+        colliders = (Collider2D[])kept.ToArray(typeof(Collider2D));
 	}
 
     /// <summary>
