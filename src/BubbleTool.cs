@@ -139,7 +139,7 @@ public class BubbleTool : CollisionTriggerTool
 
         //generate bubble
         Transform prefab = bubblePrefabs[Random.Range(0, bubblePrefabs.Length)];
-        Transform bubbleTrans = Instantiate(prefab) as Transform;
+        Transform bubbleTrans = Instantiate(prefab);
         bubbleTrans.SetParent(parent);
 
         Vector3 scale = prefab.localScale * Random.Range(minBubbleScale, maxBubbleScale);

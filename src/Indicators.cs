@@ -41,7 +41,7 @@ public class Indicators : MonoBehaviour
             return;
         }
 
-        ToolTips tool = Instantiate(tips) as ToolTips;
+        ToolTips tool = Instantiate(tips);
         tool.transform.SetParent(this.transform, false);
 
         if (dire == ToolTips.Direction.FACE_DEFAULT)
@@ -60,8 +60,7 @@ public class Indicators : MonoBehaviour
         // loop.
         for (int i = 0; i < this.transform.childCount; i++)
         {
-            GameObject obj = this.transform.GetChild(i).gameObject;
-            Destroy(obj);
+            Destroy(this.transform.GetChild(i).gameObject);
         }
     }
 
@@ -74,10 +73,10 @@ public class Indicators : MonoBehaviour
     {
         for (int i = 0; i < this.transform.childCount; i++)
         {
-            GameObject obj = this.transform.GetChild(i).gameObject;
-            if (obj.name.Equals(indicatorName))
+            GameObject indicator = this.transform.GetChild(i).gameObject;
+            if (indicator.name.Equals(indicatorName))
             {
-                Destroy(obj);
+                Destroy(indicator);
                 break;
             }
         }
