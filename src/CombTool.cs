@@ -12,7 +12,7 @@ public class CombTool : CollisionTriggerTool
 {
     private bool _isAddNum = false;
 
-    private int _num = 0;
+    private int _strokeNum = 0;
 
     private int _changeNum = 0;
 
@@ -62,7 +62,7 @@ public class CombTool : CollisionTriggerTool
                 // checkNum runs.
                 _isAddNum = true;
 
-                _num++;
+                _strokeNum++;
                 StartCoroutine(checkNumDelay());
             }
             break;
@@ -74,7 +74,7 @@ public class CombTool : CollisionTriggerTool
         if (_proBar != null)
         {
             _proBar.showProgress();
-            _proBar.SetPersent(_changeNum * _progressStageNum + _num * (_progressStageNum / _perRate));
+            _proBar.SetPersent(_changeNum * _progressStageNum + _strokeNum * (_progressStageNum / _perRate));
         }
     }
 
@@ -92,16 +92,16 @@ public class CombTool : CollisionTriggerTool
 
     void checkNum()
     {
-        MonoBehaviour.print("=================_num = " + _num);
+        MonoBehaviour.print("=================_num = " + _strokeNum);
         if (_proBar != null)
         {
-            _proBar.SetPersent(_changeNum * _progressStageNum + _num * (_progressStageNum / _perRate));
+            _proBar.SetPersent(_changeNum * _progressStageNum + _strokeNum * (_progressStageNum / _perRate));
         }
 
         // A stage needs _perRate + 1 strokes because the test is strictly greater.
-        if (_num > _perRate)
+        if (_strokeNum > _perRate)
         {
-            _num = 0;
+            _strokeNum = 0;
             _changeNum++;
             finishOnce(_changeNum);
             // Equality test: once past _AllNum the stage count can climb without finishing again.
@@ -121,7 +121,7 @@ public class CombTool : CollisionTriggerTool
         _isAddNum = false;
     }
 
-    private void finishOnce(int num)
+    private void finishOnce(int changeNum)
     {
         _onFinishOnceEvent.Invoke();
     }

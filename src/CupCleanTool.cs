@@ -180,13 +180,13 @@ public class CupCleanTool : CollisionTriggerTool
             // The name index has to be read before m_spriteToClean is cleared two lines below.
             onSpirtePlaced(m_spriteToClean);
             string indexstr = m_spriteToClean.gameObject.name.Substring(m_spriteToClean.gameObject.name.Length - 1, 1);
-            int moveindex = indexstr[0] - '1';
+            int placeIndex = indexstr[0] - '1';
             m_spriteToClean = null;
             removeIndicators();
             m_cleanStep = CleanStep.SpirtePlaced;
             // onToPlate runs as the plate's callback after the sprite is set. Counting happens
             // only then, not at the drop itself.
-            plate.setSpriteInPlate(PlaceSprite[moveindex], onToPlate);
+            plate.setSpriteInPlate(PlaceSprite[placeIndex], onToPlate);
             AudioManager.Instance.PlaySoundEffect(placeSoundPath);
             if (tool_used_sprite)
             {
