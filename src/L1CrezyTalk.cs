@@ -10,7 +10,7 @@ public class L1CrezyTalk : MonoBehaviour {
 
 	Transform _talk1;
 	Transform _talk2;
-	Vector3 vcecpo= new Vector3(10.0f,0,0);
+	Vector3 talkOffset= new Vector3(10.0f,0,0);
 	public Action _talkFinishCall;
 	void Start () {
 		// Pulls the talk group 10 units toward the camera in z, so it draws in front of the scene.
@@ -20,12 +20,12 @@ public class L1CrezyTalk : MonoBehaviour {
 		_talk2 =transform.Find("talk_2");
 
 		// The two bubbles start 10 units off to each side and later slide back to x = 0.
-		_talk1.localPosition-=vcecpo;
-		_talk2.localPosition+=vcecpo;
+		_talk1.localPosition-=talkOffset;
+		_talk2.localPosition+=talkOffset;
 	}
     public void playTalk()
     {
-        var star =DialogPopManager.Show(GameData.Instance.projectPrivateSymbol + "/DialogConfigLevel_1_1",dialogFinish,dialogPlayCallB,dialogStopCallB);
+        DialogPopManager.Show(GameData.Instance.projectPrivateSymbol + "/DialogConfigLevel_1_1",dialogFinish,dialogPlayCallB,dialogStopCallB);
         _talk1.DOLocalMoveX(0,1f);
     }
     void dialogPlayCallB(int step)
@@ -53,11 +53,11 @@ public class L1CrezyTalk : MonoBehaviour {
     /// </summary>
     void dialogFinish()
     {
-        _talk1.DOLocalMoveX(0-vcecpo.x,0.6f);
-        _talk2.DOLocalMoveX(0+vcecpo.x,0.6f).OnComplete(
+        _talk1.DOLocalMoveX(0-talkOffset.x,0.6f);
+        _talk2.DOLocalMoveX(0+talkOffset.x,0.6f).OnComplete(
             ()=>
             {
-                ((SpriteRenderer)transform.Find("talkBG").GetComponent<SpriteRenderer>()).DOFade(0,0.6f).OnComplete(
+                transform.Find("talkBG").GetComponent<SpriteRenderer>().DOFade(0,0.6f).OnComplete(
                     ()=>
                     {
                         if(_talkFinishCall !=null)

@@ -7,7 +7,7 @@ public class L2CrezyTalk : MonoBehaviour
     private Transform _talk1;
     private Transform _talk2;
 
-    Vector3 vcecpo = new Vector3(10, 0, 0);
+    Vector3 talkOffset = new Vector3(10, 0, 0);
     public Action _talkFinishCall;
 
     void Start()
@@ -18,14 +18,14 @@ public class L2CrezyTalk : MonoBehaviour
         _talk2 = transform.Find("talk_2");
 
         // Offsets the two speakers 10 units to opposite sides so they can slide in to x = 0.
-        _talk1.localPosition -= vcecpo;
-        _talk2.localPosition += vcecpo;
+        _talk1.localPosition -= talkOffset;
+        _talk2.localPosition += talkOffset;
 
     }
 
     public void playTalk()
     {
-        DialogPopManager diaMGer = DialogPopManager.Show(GameData.Instance.projectPrivateSymbol + "/DialogConfigLevel_2_1", dialogFinish, dialogPlayCallB, dialogStopCallB);
+        DialogPopManager.Show(GameData.Instance.projectPrivateSymbol + "/DialogConfigLevel_2_1", dialogFinish, dialogPlayCallB, dialogStopCallB);
 
         _talk1.DOLocalMoveX(0, 1);
     }
@@ -65,8 +65,8 @@ public class L2CrezyTalk : MonoBehaviour
     public void onTalkFinish()
     {
         // Moves each speaker back to the side it came from, x = -10 and x = 10.
-        _talk1.DOLocalMoveX(-vcecpo.x, 0.6f);
-        _talk2.DOLocalMoveX(vcecpo.x, 0.6f).OnComplete(delegate 
+        _talk1.DOLocalMoveX(-talkOffset.x, 0.6f);
+        _talk2.DOLocalMoveX(talkOffset.x, 0.6f).OnComplete(delegate 
         {
             transform.Find("talkBG").GetComponent<SpriteRenderer>().DOFade(0, 0.6f).OnComplete(delegate 
             {

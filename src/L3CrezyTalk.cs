@@ -28,7 +28,7 @@ public class L3CrezyTalk : MonoBehaviour
 	/// <summary>
 	/// Offscreen offset: panels 1 and 3 start 10 units right, 2 and 4 start 10 units left.
 	/// </summary>
-	private Vector3 vcecpo = new Vector3(10f, 0f, 0f);
+	private Vector3 talkOffset = new Vector3(10f, 0f, 0f);
 
 	private void Start()
 	{
@@ -41,10 +41,10 @@ public class L3CrezyTalk : MonoBehaviour
 		_talk3 = base.transform.Find("talk_3");
 		_talk_3Pos = _talk3.localPosition;
 		_talk4 = base.transform.Find("talk_4");
-		_talk1.localPosition += vcecpo;
-		_talk2.localPosition -= vcecpo;
-		_talk3.localPosition += vcecpo;
-		_talk4.localPosition -= vcecpo;
+		_talk1.localPosition += talkOffset;
+		_talk2.localPosition -= talkOffset;
+		_talk3.localPosition += talkOffset;
+		_talk4.localPosition -= talkOffset;
 	}
 
 	public void playTalk()
@@ -103,10 +103,10 @@ public class L3CrezyTalk : MonoBehaviour
 	public void ontalkfinish()
 	{
 		// Panels leave to the side opposite their entry: 1 and 3 to x = -10, 2 and 4 to x = 10.
-		_talk1.DOLocalMoveX(0f - vcecpo.x, 0.6f);
-		_talk2.DOLocalMoveX(vcecpo.x, 0.6f);
-		_talk3.DOLocalMoveX(0f - vcecpo.x, 0.6f);
-		_talk4.DOLocalMoveX(vcecpo.x, 0.6f).OnComplete(delegate
+		_talk1.DOLocalMoveX(0f - talkOffset.x, 0.6f);
+		_talk2.DOLocalMoveX(talkOffset.x, 0.6f);
+		_talk3.DOLocalMoveX(0f - talkOffset.x, 0.6f);
+		_talk4.DOLocalMoveX(talkOffset.x, 0.6f).OnComplete(delegate
 		{
 			base.transform.Find("talkBG").GetComponent<SpriteRenderer>().DOFade(0f, 0.6f)
 				.OnComplete(delegate

@@ -5,14 +5,14 @@ public class L5CrezyTalk : MonoBehaviour {
 	Transform _talk1;
 	Transform _talk2;
 	public System.Action _talkFinishCall;
-	Vector3 vcecpo = new Vector3(10,0,0);
+	Vector3 talkOffset = new Vector3(10,0,0);
 	// Use this for initialization
 	void Start () {
 		// A z of -10 places the dialogue in front of the scene sprites.
 		this.transform.localPosition = new Vector3 (0,0,-10);
 		_talk1 = this.transform.Find("talk_1");
 		// talk_1 starts offset 10 units to the right so that playTalk can slide it in to x 0.
-		_talk1.localPosition += vcecpo;
+		_talk1.localPosition += talkOffset;
 	}
 	
 	public void playTalk () {
@@ -33,7 +33,7 @@ public class L5CrezyTalk : MonoBehaviour {
 	void dialogFinish (){
 		// On finish it slides to -10, the opposite side from where it entered, then fades the
 		// background; _talkFinishCall runs before the object is destroyed.
-		_talk1.DOLocalMoveX(0-vcecpo.x,0.6f).OnComplete(()=>{
+		_talk1.DOLocalMoveX(0-talkOffset.x,0.6f).OnComplete(()=>{
 			this.transform.Find("talkBG").GetComponent<SpriteRenderer>().DOFade(0,0.6f).OnComplete(()=>{
 				if(_talkFinishCall !=null){
 					_talkFinishCall();
