@@ -20,7 +20,7 @@ public class L1CleanContent : MonoBehaviour {
     /// Single selection border, created once and re-parented onto whichever second-level tool was
     /// pasted last.
     /// </summary>
-    GameObject gameobjd;
+    GameObject selectBorder;
     public UIButtonDown _btnNext;
     public Image _shineWhite;
     public SkeletonAnimation _EzModel;
@@ -161,22 +161,22 @@ public class L1CleanContent : MonoBehaviour {
         {
             _ischanging = true;
 
-            if (gameobjd)
+            if (selectBorder)
             {           
-                gameobjd.transform.SetParent(tool.transform);
-                gameobjd.transform.localScale = new Vector3(1, 1, 1);
+                selectBorder.transform.SetParent(tool.transform);
+                selectBorder.transform.localScale = new Vector3(1, 1, 1);
                 // The border sits 15 units below the item's pivot.
-                gameobjd.transform.localPosition = new Vector3(0, -15, 0);
+                selectBorder.transform.localPosition = new Vector3(0, -15, 0);
 
             }
             else
             {
                 var sprirte = Resources.Load<Sprite>(GameData.Instance.projectPrivateSymbol + "/border_");
-                gameobjd = new GameObject(GameData.Instance.projectPrivateSymbol + "/border_");
-                gameobjd.AddComponent<Image>().sprite = sprirte;
-                gameobjd.transform.SetParent(tool.transform);
-                gameobjd.transform.localScale = new Vector3(1, 1, 1);
-                gameobjd.transform.localPosition = new Vector3(0, -15, 0);
+                selectBorder = new GameObject(GameData.Instance.projectPrivateSymbol + "/border_");
+                selectBorder.AddComponent<Image>().sprite = sprirte;
+                selectBorder.transform.SetParent(tool.transform);
+                selectBorder.transform.localScale = new Vector3(1, 1, 1);
+                selectBorder.transform.localPosition = new Vector3(0, -15, 0);
             }
             var todd = secondTools.GetComponentInChildren<ToolsImageLoader>();
             if (todd != null)

@@ -18,7 +18,7 @@ public class L2SpaEtcScene : MonoBehaviour
     public ToolsPlate toolsPlate;
 	public SecondTools secondTools;
 
-    GameObject gameobjd;
+    GameObject selectBorder;
 
     public UIButtonDown _BtnNext;
 
@@ -399,23 +399,23 @@ public class L2SpaEtcScene : MonoBehaviour
         
         if(!_ischanging) {
             _ischanging = true;
-			if (gameobjd)
+			if (selectBorder)
 			{
-				gameobjd.transform.SetParent(tool.transform);
-                gameobjd.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
-                gameobjd.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
+				selectBorder.transform.SetParent(tool.transform);
+                selectBorder.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+                selectBorder.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
 
 			}
             else {
 
                 
-                Sprite ttt = Resources.Load<Sprite>(GameData.Instance.projectPrivateSymbol + "/border_");
-                gameobjd = new GameObject("border_");
-                Image cim = gameobjd.AddComponent<Image>();
-                cim.sprite = ttt;
-                gameobjd.transform.SetParent(tool.transform);
-                gameobjd.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
-                gameobjd.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
+                Sprite borderSprite = Resources.Load<Sprite>(GameData.Instance.projectPrivateSymbol + "/border_");
+                selectBorder = new GameObject("border_");
+                Image borderImage = selectBorder.AddComponent<Image>();
+                borderImage.sprite = borderSprite;
+                selectBorder.transform.SetParent(tool.transform);
+                selectBorder.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+                selectBorder.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
             }
 
             ToolsImageLoader tji = secondTools.GetComponentInChildren<ToolsImageLoader>();

@@ -14,7 +14,7 @@ public class L3FilmContent : MonoBehaviour {
 	public L3FilmUI _UICanver;
 	public ToolsPlate toolsPlate;
 	public SecondTools secondTools;
-	private GameObject gameobjd;
+	private GameObject selectBorder;
 	public Animator _FilmModel;
 	public Armature _isMainModel;
 	public SkeletonAnimation _ezModel;

@@ -16,7 +16,7 @@ public class L4CompeteContent : MonoBehaviour {
     public L4CompeteUI _UICanver;
     public ToolsPlate toolsPlate;
     public SecondTools secondTools;
-    GameObject gameobjd;
+    GameObject selectBorder;
     public Image _shineWhite;
     public Armature _ezModel;
     public Material _spritedefault;

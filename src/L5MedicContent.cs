@@ -11,7 +11,7 @@ public class L5MedicContent : MonoBehaviour {
 	public L5MedicUI _UICanver;
 	public ToolsPlate toolsPlate;
 	public SecondTools secondTools;
-	GameObject gameobjd;
+	GameObject selectBorder;
 	//面部卸妆
 	public Spine.Unity.SkeletonAnimation _elemodel;
 	public DressChangeSlotTexContral _EleWholeChange;
@@ -159,20 +159,20 @@ public class L5MedicContent : MonoBehaviour {
 		if (!_ischanging) {
 			_ischanging = true;
 			// The selection border is created once and then moved to each newly chosen tool.
-			if (gameobjd) {
-				gameobjd.transform.SetParent(tool.transform);
-				gameobjd.transform.localScale = new Vector3(1,1,1);
-				gameobjd.transform.localPosition = new Vector3(0,-15,0);
+			if (selectBorder) {
+				selectBorder.transform.SetParent(tool.transform);
+				selectBorder.transform.localScale = new Vector3(1,1,1);
+				selectBorder.transform.localPosition = new Vector3(0,-15,0);
 			}else{
 				//创建一个承载switchSkin挂件的模版
-				Sprite gameObject2dSprite = Resources.Load<Sprite>(GameData.Instance.projectPrivateSymbol+ "/border_");
+				Sprite borderSprite = Resources.Load<Sprite>(GameData.Instance.projectPrivateSymbol+ "/border_");
                 //为了方便管理，创建一个新的空物体，挂载上被创建出来的物体
-				gameobjd = new GameObject("border_");
-				gameobjd.AddComponent<UnityEngine.UI.Image>().sprite = gameObject2dSprite;
-				gameobjd.transform.SetParent(tool.transform);
+				selectBorder = new GameObject("border_");
+				selectBorder.AddComponent<UnityEngine.UI.Image>().sprite = borderSprite;
+				selectBorder.transform.SetParent(tool.transform);
                 //对新建物体的位置大小设置为不影响人物
-				gameobjd.transform.localScale = new Vector3(1,1,1);
-				gameobjd.transform.localPosition = new Vector3(0,-15,0);
+				selectBorder.transform.localScale = new Vector3(1,1,1);
+				selectBorder.transform.localPosition = new Vector3(0,-15,0);
 			}
             // secondtools image show select button;
             ToolsImageLoader imgloader = secondTools.GetComponentInChildren<ToolsImageLoader> ();
