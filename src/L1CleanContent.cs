@@ -334,9 +334,9 @@ public class L1CleanContent : MonoBehaviour {
     {
         yield return new WaitForSeconds(0.5f);
 
-        var tool1 =  _UICanver.getTool("tool2");
-        tool1.finishTool();
-        tool1.transform.GetComponent<UGUIDrag>().enabled = false;
+        var tool2 =  _UICanver.getTool("tool2");
+        tool2.finishTool();
+        tool2.transform.GetComponent<UGUIDrag>().enabled = false;
         checkHalfModelFinish();
     } 
 
@@ -519,10 +519,10 @@ public class L1CleanContent : MonoBehaviour {
     IEnumerator enableTool5()
     {
         yield return new WaitForEndOfFrame();
-        BaseTool tool1 =  _UICanver.getTool("tool5");
-        tool1.finishTool();
+        BaseTool tool5 =  _UICanver.getTool("tool5");
+        tool5.finishTool();
         yield return new WaitForSeconds(1.0f);
-        tool1.transform.GetComponent<UGUIDrag>().enabled = false; 
+        tool5.transform.GetComponent<UGUIDrag>().enabled = false; 
         checkAllToolfinish();
     }
 

@@ -524,9 +524,9 @@ public class L2SpaEtcScene : MonoBehaviour
 
     IEnumerator enableTool3() {
         yield return new WaitForSeconds(0.5f);
-        BaseTool tool1 = _UICanver.getTool("tool3");
-        tool1.finishTool();
-        tool1.transform.GetComponent<UGUIDrag>().enabled = false;
+        BaseTool tool3 = _UICanver.getTool("tool3");
+        tool3.finishTool();
+        tool3.transform.GetComponent<UGUIDrag>().enabled = false;
         checktool1_3finish();
     }
 
@@ -663,19 +663,19 @@ public class L2SpaEtcScene : MonoBehaviour
     IEnumerator enableTool6()
     {
         yield return new WaitForSeconds(0.5f);
-        BaseTool tool1 = _UICanver.getTool("tool6");
-        tool1.transform.GetComponent<UGUIDrag>().enabled = false;
+        BaseTool tool6 = _UICanver.getTool("tool6");
+        tool6.transform.GetComponent<UGUIDrag>().enabled = false;
 
         // use to hide tool6, then show tool6_1
-        tool1.transform.DOScale(Vector3.zero, 0.4f).SetEase(Ease.InBack);
+        tool6.transform.DOScale(Vector3.zero, 0.4f).SetEase(Ease.InBack);
         showEyeLensTool();
 
     }
 
     void showEyeLensTool()
     {
-        BaseTool tool1 = _UICanver.getTool("tool6_1");
-        tool1.transform.DOScale(Vector3.one, 0.4f).SetEase(Ease.OutBack).SetDelay(0.3f);
+        BaseTool tool6_1 = _UICanver.getTool("tool6_1");
+        tool6_1.transform.DOScale(Vector3.one, 0.4f).SetEase(Ease.OutBack).SetDelay(0.3f);
 
     }
 
@@ -703,13 +703,13 @@ public class L2SpaEtcScene : MonoBehaviour
     {
         
         yield return new WaitForSeconds(0.5f);
-        BaseTool tool1 = _UICanver.getTool("tool6_1");
-        tool1.transform.GetComponent<UGUIDrag>().enabled = false;
-        tool1.transform.DOScale(Vector3.zero, 0.4f).SetEase(Ease.InBack);
+        BaseTool tool6_1 = _UICanver.getTool("tool6_1");
+        tool6_1.transform.GetComponent<UGUIDrag>().enabled = false;
+        tool6_1.transform.DOScale(Vector3.zero, 0.4f).SetEase(Ease.InBack);
 
         
-        BaseTool tool1_1 = _UICanver.getTool("tool6");
-        tool1_1.transform.DOScale(Vector3.one, 0.4f).SetEase(Ease.OutBack).SetDelay(0.3f);
+        BaseTool tool6 = _UICanver.getTool("tool6");
+        tool6.transform.DOScale(Vector3.one, 0.4f).SetEase(Ease.OutBack).SetDelay(0.3f);
 
 
 

@@ -254,11 +254,11 @@ public class L5MedicContent : MonoBehaviour {
 	}
 	IEnumerator enableTool1_1(){
 		yield return new WaitForSeconds (0.5f);
-		BaseTool tool1 =_UICanver.getTool("tool1_1");
-		tool1.GetComponent<UGUIDrag> ().enabled = false;
+		BaseTool tool1_1 =_UICanver.getTool("tool1_1");
+		tool1_1.GetComponent<UGUIDrag> ().enabled = false;
 		yield return new WaitForEndOfFrame ();
 		_water.enabled = true;
-			tool1.transform.DOScale (0, 0.4f).SetEase(Ease.InBack).OnComplete (showTool1);
+			tool1_1.transform.DOScale (0, 0.4f).SetEase(Ease.InBack).OnComplete (showTool1);
 	}
 	void showTool1(){
 		BaseTool tool1 =_UICanver.getTool("tool1");
@@ -308,10 +308,10 @@ public class L5MedicContent : MonoBehaviour {
 	}
 	IEnumerator enableTool2(){
 		yield return new WaitForEndOfFrame ();
-		BaseTool tool1 =_UICanver.getTool("tool2");
-		tool1.finishTool ();
+		BaseTool tool2 =_UICanver.getTool("tool2");
+		tool2.finishTool ();
 		yield return new WaitForSeconds (0.5f);
-		tool1.GetComponent<UGUIDrag> ().enabled = false;
+		tool2.GetComponent<UGUIDrag> ().enabled = false;
 		checkTool1_3Finish ();
 		
 	}
@@ -322,14 +322,14 @@ public class L5MedicContent : MonoBehaviour {
 	}
 	IEnumerator enableTool3_1(){
 		yield return new WaitForSeconds (0.5f);
-		BaseTool tool1 =_UICanver.getTool("tool3_1");
-		tool1.GetComponent<UGUIDrag> ().enabled = false;
+		BaseTool tool3_1 =_UICanver.getTool("tool3_1");
+		tool3_1.GetComponent<UGUIDrag> ().enabled = false;
 		yield return new WaitForEndOfFrame ();
-		tool1.transform.DOScale (0, 0.4f).SetEase(Ease.InBack).OnComplete (showTool3);
+		tool3_1.transform.DOScale (0, 0.4f).SetEase(Ease.InBack).OnComplete (showTool3);
 	}
 	void showTool3(){
-		BaseTool tool1 =_UICanver.getTool("tool3");
-		tool1.transform.DOScale (1, 0.4f).SetEase(Ease.OutBack);
+		BaseTool tool3 =_UICanver.getTool("tool3");
+		tool3.transform.DOScale (1, 0.4f).SetEase(Ease.OutBack);
 	}
 	public void onTool3Finish(){
 		StartCoroutine (enableTool3());
@@ -337,8 +337,8 @@ public class L5MedicContent : MonoBehaviour {
 	}
 	IEnumerator enableTool3(){
 		yield return new WaitForSeconds (0.5f);
-		BaseTool tool1 =_UICanver.getTool("tool3");
-		tool1.GetComponent<UGUIDrag> ().enabled = false;
+		BaseTool tool3 =_UICanver.getTool("tool3");
+		tool3.GetComponent<UGUIDrag> ().enabled = false;
 		checkTool1_3Finish ();
 	}
 
@@ -346,9 +346,9 @@ public class L5MedicContent : MonoBehaviour {
 		bool _allFinish = true;
 		// Checks only tool1 to tool3; each must exist in _UICanver or the loop throws.
 		for (int i =1;i<4;i++) {
-			BaseTool tool1 =_UICanver.getTool("tool"+i);
+			BaseTool tool =_UICanver.getTool("tool"+i);
 			// The loop never breaks early, so every tool is looked up on every check.
-			if(!tool1.toolFinished){
+			if(!tool.toolFinished){
 				_allFinish = false;
 			}
 		}
@@ -405,10 +405,10 @@ public class L5MedicContent : MonoBehaviour {
 	}
 	IEnumerator tool5FinishEnable(){
 		yield return new WaitForEndOfFrame ();
-		BaseTool tool1 =_UICanver.getTool("tool5");
-		tool1.finishTool ();
+		BaseTool tool5 =_UICanver.getTool("tool5");
+		tool5.finishTool ();
 		yield return new WaitForSeconds (0.8f);
-		tool1.GetComponent<UGUIDrag> ().enabled = false;
+		tool5.GetComponent<UGUIDrag> ().enabled = false;
 		checkToolFinish ();
 	}
 
@@ -416,8 +416,8 @@ public class L5MedicContent : MonoBehaviour {
 		bool _allFinish = true;
 		// Requires all five tools; this is the only path that rings the phone.
 		for (int i =1;i<6;i++) {
-			BaseTool tool1 =_UICanver.getTool("tool"+i);
-			if(!tool1.toolFinished){
+			BaseTool tool =_UICanver.getTool("tool"+i);
+			if(!tool.toolFinished){
 				_allFinish = false;
 			}
 		}
