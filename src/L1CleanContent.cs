@@ -122,14 +122,14 @@ public class L1CleanContent : MonoBehaviour {
         toolsPlate.hideTools();
         _hovertool = toolbase;
 
-        var shub = secondTools.loadSecondTools(GameData.Instance.projectPrivateSymbol + toolbase.get2ndProfab);
-        var itemLoader = shub.GetComponent<ToolsImageLoader>() ;
+        var secondPanel = secondTools.loadSecondTools(GameData.Instance.projectPrivateSymbol + toolbase.get2ndProfab);
+        var itemLoader = secondPanel.GetComponent<ToolsImageLoader>() ;
         itemLoader.OnSelectItem += OnSelectPaster;
         string basename = toolbase.get2ndIconName;
         // Sprites are matched by name prefix in the atlas; there must be at least as many as there
         // are items, or indexing throws.
         List<Sprite> tempsprite = get2ndToolsSprite(basename);
-        var cols = shub.GetComponentsInChildren<CollisionClickTool>();
+        var cols = secondPanel.GetComponentsInChildren<CollisionClickTool>();
         for (var i = 0; i < cols.Length; i++)
         {
             var tCol = cols[i];
@@ -178,10 +178,10 @@ public class L1CleanContent : MonoBehaviour {
                 selectBorder.transform.localScale = new Vector3(1, 1, 1);
                 selectBorder.transform.localPosition = new Vector3(0, -15, 0);
             }
-            var todd = secondTools.GetComponentInChildren<ToolsImageLoader>();
-            if (todd != null)
+            var itemLoader = secondTools.GetComponentInChildren<ToolsImageLoader>();
+            if (itemLoader != null)
             {
-                todd.showSelectBtn();
+                itemLoader.showSelectBtn();
             }
 
             var tbname = tool.toolName;
@@ -309,8 +309,8 @@ public class L1CleanContent : MonoBehaviour {
     
     public void OnTool2Hover()
     {
-        var star = EarringMiniGame.ShowMiniGame();
-        star.GetComponent<EarringMiniGame>()._CallBack = OnTool2Finish;
+        var miniGame = EarringMiniGame.ShowMiniGame();
+        miniGame.GetComponent<EarringMiniGame>()._CallBack = OnTool2Finish;
         AudioManager.Instance.PlaySoundEffect(GameData.Instance.projectPrivateSymbol + "/Level_1/my earrings dropped");
     }
     /// <summary>
@@ -500,8 +500,8 @@ public class L1CleanContent : MonoBehaviour {
 
     public void onTool5Hover(L5DragTool tool)
     {
-        var star = BagMiniGame.ShowMiniGame();
-        star.GetComponent<BagMiniGame>()._CallBack = ontool5finish;
+        var miniGame = BagMiniGame.ShowMiniGame();
+        miniGame.GetComponent<BagMiniGame>()._CallBack = ontool5finish;
     }
     void ontool5finish(bool isfinish)
     {
@@ -601,9 +601,9 @@ public class L1CleanContent : MonoBehaviour {
     }
     void dialogFinish()
     {
-        var star = DialogChooseContral.ShowDialogChoose();
-        star.setWords("God, I love this song.", "Can anyone please change the music? It’s really annoying…");
-        star._Callback = dialogChooseCall;
+        var dialogChoose = DialogChooseContral.ShowDialogChoose();
+        dialogChoose.setWords("God, I love this song.", "Can anyone please change the music? It’s really annoying…");
+        dialogChoose._Callback = dialogChooseCall;
     }
 
     void dialogChooseCall(bool one_two)

@@ -418,9 +418,9 @@ public class L2SpaEtcScene : MonoBehaviour
                 selectBorder.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
             }
 
-            ToolsImageLoader tji = secondTools.GetComponentInChildren<ToolsImageLoader>();
-            if (tji != null) {
-                tji.showSelectBtn();
+            ToolsImageLoader itemLoader = secondTools.GetComponentInChildren<ToolsImageLoader>();
+            if (itemLoader != null) {
+                itemLoader.showSelectBtn();
             }
 
             // toolIndex is 1-based, so it matches the 1.png, 2.png ... file names used by the

@@ -111,24 +111,24 @@ public class L4CompeteContent : MonoBehaviour {
     {
         // 255 means "no hair stage change"; only the exact bubble counts maxCount/3, 2*maxCount/3
         // and maxCount swap the sprite, so with maxCount 30 that is at 10, 20 and 30 bubbles.
-        int num = 255;
+        int hairStage = 255;
         // Integer division: with maxCount 10 the first stage is at 3 bubbles and the second at 6;
         // a count that skips an exact value never triggers that stage.
         if (tool.bubbles.Count == tool.maxCount/3)
         {
-            num = 2;
+            hairStage = 2;
         }
         else if (tool.bubbles.Count == tool.maxCount * 2 / 3)
         {
-            num = 3;
+            hairStage = 3;
         }
         else if (tool.bubbles.Count == tool.maxCount)
         {
-            num = 4;
+            hairStage = 4;
         }
-        if (num != 255)
+        if (hairStage != 255)
         {
-            ResourcesLoader.Instance.loadStreamingAssets<Sprite>(GameData.Instance.projectPrivateSymbol + "/L4MakeEz/hair/" + num + ".png", delegate (UnityEngine.Object obj) {
+            ResourcesLoader.Instance.loadStreamingAssets<Sprite>(GameData.Instance.projectPrivateSymbol + "/L4MakeEz/hair/" + hairStage + ".png", delegate (UnityEngine.Object obj) {
                 if (obj != null)
                 {
                     _hairTemp.sprite = (obj as Sprite);
@@ -182,13 +182,13 @@ public class L4CompeteContent : MonoBehaviour {
     }
     public void onTool1DryerHair(T1DragCheck tool)
     {
-        int num = 255;
+        int hairStage = 255;
         // Hair stages count down from 4 as drying progresses; when CurrentChangeNum reaches 4 the
         // temporary wet hair is removed.
-        num = 4-tool.CurrentChangeNum;
-        if (num != 0)
+        hairStage = 4-tool.CurrentChangeNum;
+        if (hairStage != 0)
         {
-            ResourcesLoader.Instance.loadStreamingAssets<Sprite>(GameData.Instance.projectPrivateSymbol + "/L4MakeEz/hair/" + num + ".png", delegate (UnityEngine.Object obj) {
+            ResourcesLoader.Instance.loadStreamingAssets<Sprite>(GameData.Instance.projectPrivateSymbol + "/L4MakeEz/hair/" + hairStage + ".png", delegate (UnityEngine.Object obj) {
                 if (obj != null)
                 {
                     _hairTemp.sprite = (obj as Sprite);
