@@ -10,7 +10,7 @@ public class BlackCover : MonoBehaviour {
     private Text _Text;
     private bool _Updateen;
     private string _typeaudio;
-    private int _unm;
+    private int _frameCount;
     private int _wordLength;
     private AudioClip _clip;
     private string _word = "Who is the “Moon”? How did she/he know Isabelle’s secret?\nStay tuned for our next game!";
@@ -33,13 +33,13 @@ public class BlackCover : MonoBehaviour {
     {
         if (_Updateen)
         {
-            _unm++;
+            _frameCount++;
             // One character every third frame, so speed follows frame rate: at 60 fps about 20 per
             // second.
-            if (_unm > 2)
+            if (_frameCount > 2)
             {
 
-                _unm = 0;
+                _frameCount = 0;
                 _wordLength++;
                 _Text.text = _word.Substring(0, _wordLength);
                 if (_wordLength >= _word.Length)
