@@ -368,7 +368,7 @@ public class L3FilmContent : MonoBehaviour {
 	protected void showParticlesLevel(Vector3 pos){
 		// Particles go under the root "/Canvas" object, keeping their local transform; the pos
 		// argument is not used.
-		GameObject obj = (GameObject)Instantiate(Resources.Load<GameObject>(GameData.Instance.projectPrivateSymbol+"/particles_finishlevel"));
+		GameObject obj = Instantiate(Resources.Load<GameObject>(GameData.Instance.projectPrivateSymbol+"/particles_finishlevel"));
 		obj.transform.SetParent (GameObject.Find("/Canvas").transform,false);
 	}
 }
