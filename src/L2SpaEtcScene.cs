@@ -88,10 +88,10 @@ public class L2SpaEtcScene : MonoBehaviour
             for (int i = 0; i < _mainCloth.Length; i++)
             {
                 _mainCloth[i].enabled = false;
-                Transform tttsprloader = _mainCloth[i].transform.Find("Cloth_s");
-                if (tttsprloader != null)
+                Transform sleepCloth = _mainCloth[i].transform.Find("Cloth_s");
+                if (sleepCloth != null)
                 {
-                    tttsprloader.gameObject.SetActive(true);
+                    sleepCloth.gameObject.SetActive(true);
                 }
             }
             ResourcesLoader.Instance.loadStreamingAssets<Sprite>(GameData.Instance.projectPrivateSymbol + "/L1IsDress/EyeLens/" + DressData.Instance.getdata("eyelens") + ".png", (UnityEngine.Object obj) =>
@@ -105,10 +105,10 @@ public class L2SpaEtcScene : MonoBehaviour
             for (int i = 0; i < _mainCloth.Length; i++)
             {
                 _mainCloth[i].enabled = true;
-                Transform tttsprloader = _mainCloth[i].transform.Find("Cloth_s");
-                if (tttsprloader != null)
+                Transform sleepCloth = _mainCloth[i].transform.Find("Cloth_s");
+                if (sleepCloth != null)
                 {
-                    tttsprloader.gameObject.SetActive(false);
+                    sleepCloth.gameObject.SetActive(false);
                 }
             }
 

@@ -243,16 +243,16 @@ public class L3FilmContent : MonoBehaviour {
 	/// dragging and clears the sound.
 	/// </summary>
 	private void setToolEnable(string toolname,bool tActive = true){
-		BaseTool tool2 = _UICanver.getTool (toolname);
-		if (tool2 != null) {
+		BaseTool tool = _UICanver.getTool (toolname);
+		if (tool != null) {
 			if (tActive) {
-				tool2.transform.Find("Mask").gameObject.SetActive (false);
-				tool2.GetComponent<UGUIDrag>().enabled = true;
-				tool2.clickToolSoundPath = GameData.Instance.projectPrivateSymbol+"/Tools/button36";
+				tool.transform.Find("Mask").gameObject.SetActive (false);
+				tool.GetComponent<UGUIDrag>().enabled = true;
+				tool.clickToolSoundPath = GameData.Instance.projectPrivateSymbol+"/Tools/button36";
 			} else {
-				tool2.transform.Find("Mask").gameObject.SetActive (true);
-				tool2.GetComponent<UGUIDrag>().enabled = false;
-				tool2.clickToolSoundPath = string.Empty;
+				tool.transform.Find("Mask").gameObject.SetActive (true);
+				tool.GetComponent<UGUIDrag>().enabled = false;
+				tool.clickToolSoundPath = string.Empty;
 			}
 		}
 	}

@@ -230,16 +230,16 @@ public class L5MedicContent : MonoBehaviour {
 	                  //工具禁用＋透明
 
 	void setToolEnable(string toolname,bool tActive = true){
-		BaseTool tool1 =_UICanver.getTool(toolname);
-		if (tool1 != null) {
+		BaseTool tool =_UICanver.getTool(toolname);
+		if (tool != null) {
 			if(tActive){
-				tool1.transform.Find("Mask").gameObject.SetActive(false);
-				tool1.GetComponent<UGUIDrag>().enabled = true;
-				tool1.clickToolSoundPath = GameData.Instance.projectPrivateSymbol+ "/Tools/button36";
+				tool.transform.Find("Mask").gameObject.SetActive(false);
+				tool.GetComponent<UGUIDrag>().enabled = true;
+				tool.clickToolSoundPath = GameData.Instance.projectPrivateSymbol+ "/Tools/button36";
 			}else{
-				tool1.transform.Find("Mask").gameObject.SetActive(true);
-				tool1.GetComponent<UGUIDrag>().enabled = false;
-				tool1.clickToolSoundPath = string.Empty;
+				tool.transform.Find("Mask").gameObject.SetActive(true);
+				tool.GetComponent<UGUIDrag>().enabled = false;
+				tool.clickToolSoundPath = string.Empty;
 			}
 		}
 	}
